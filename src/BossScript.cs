@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Prime31;
-using UnityEngine.UI;
 
 /// <summary>
 /// Boss character that pops in from a screen corner with a speech bubble, either for a tutorial

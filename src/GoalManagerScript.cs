@@ -9,6 +9,36 @@ using UnityEngine;
 public class GoalManagerScript : MonoBehaviour {
 
 	/// <summary>
+	/// Extra job indices for ExtraGoalIncrementCount; the number in each name is the job.
+	/// </summary>
+	public static class ExtraGoals {
+		public const int SCORE_0 = 0;
+		public const int BONK_1 = 1;
+		public const int DEMOTE_2 = 2;
+		public const int MISS_3 = 3;
+		public const int MULLIGAN_4 = 4;
+		public const int SCORE_5 = 5;
+		public const int ZONE_6 = 6;
+		public const int ZONE_8 = 8;
+		public const int DEMOTE_9 = 9;
+		public const int MISS_10 = 10;
+		public const int ZONE_11 = 11;
+		public const int ZONE_12 = 12;
+		public const int DEMOTE_13 = 13;
+		public const int ZONE_14 = 14;
+		public const int ZONE_15 = 15;
+	}
+
+	/// <summary>
+	/// Goal indices within an extra job; the number in each name is the goal.
+	/// </summary>
+	public static class ExtraValues {
+		public const int SP_0 = 0;
+		public const int SP_1 = 1;
+		public const int SP_2 = 2;
+	}
+
+	/// <summary>
 	/// goalName and goalText are parallel and indexed by the saved "unlock" value, so both must
 	/// keep the same length and order.
 	/// </summary>

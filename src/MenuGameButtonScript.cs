@@ -450,7 +450,7 @@ public class MenuGameButtonScript : MonoBehaviour
 				else if (functionExitGame)
 				{
 					//Exit the game and the app
-					if (isGameOver || Unibiller.GetPurchaseCount("com.ZenroNia.bungle.ads") > 0)
+					if (isGameOver || Unibiller.GetPurchaseCount("com.zenronia.bungle.ads") > 0)
 					{
 						ExitGame();
 					}
@@ -614,9 +614,9 @@ public class MenuGameButtonScript : MonoBehaviour
 				{
 					// A purchase is only started while ad removal is not owned, so once it is
 					// bought the button does nothing.
-					if (Unibiller.GetPurchaseCount("com.ZenroNia.bungle.ads") == 0)
+					if (Unibiller.GetPurchaseCount("com.zenronia.bungle.ads") == 0)
 					{				
-				    	Unibiller.initiatePurchase("com.ZenroNia.bungle.ads", "");
+				    	Unibiller.initiatePurchase("com.zenronia.bungle.ads", "");
 				    }
 				}
 				else if (functionSoundToggle)
@@ -1154,7 +1154,7 @@ public class MenuGameButtonScript : MonoBehaviour
 	{		
 		// Once ad removal is owned, the label becomes a thank you. The drop shadow copies the text
 		// so both stay the same.
-		if (Unibiller.GetPurchaseCount("com.ZenroNia.bungle.ads") > 0)
+		if (Unibiller.GetPurchaseCount("com.zenronia.bungle.ads") > 0)
     	{				
     	 	textMesh.text = "THANK YOU\nFOR YOUR\nSUPPORT!";
     	 	textMeshDropshadow.text = textMesh.text;

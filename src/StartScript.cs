@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ChartboostSDK;
-using Unibill;
 using UnityEngine.Advertisements;
 using UnityEngine.Cloud.Analytics;
 

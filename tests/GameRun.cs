@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game through its start program, as a player types it: the scenes, the frame
+/// loop and the commands are the program's own. The output is kept for the test to read.
+/// </summary>
+public sealed class GameRun : IDisposable {
+
+	public readonly string data;
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	public GameRun(string data = null, string size = "1024x768") {
+		this.data = data ?? Directory.CreateTempSubdirectory("game-test").FullName;
+		Console.SetOut(output);
+		string[] wh = size.Split('x');
+		Program.Boot(int.Parse(wh[0]), int.Parse(wh[1]), 1, this.data);
+	}
+
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	public string Do(params string[] commands) {
+		int start = output.GetStringBuilder().Length;
+		foreach (string command in commands) Program.Execute(command);
+		return output.ToString().Substring(start);
+	}
+
+	public string Output { get { return output.ToString(); } }
+
+	public T Find<T>() where T : Component {
+		foreach (GameObject go in Engine.Objects) {
+			T found = go.GetComponent<T>();
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	public void Dispose() {
+		Console.SetOut(console);
+		Assert.DoesNotContain("ERROR:", output.ToString());
+	}
+}
