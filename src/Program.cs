@@ -160,7 +160,7 @@ public static class Program {
 		Say("texts:");
 		foreach (GameObject go in Engine.Objects) {
 			TextMesh text = go.GetComponent<TextMesh>();
-			if (text != null && go.activeInHierarchy && text.text != "" && !go.name.Contains("ropshadow") && Shown(go)) {
+			if (text != null && go.activeInHierarchy && text.text != "" && !go.name.ToLower().Contains("dropshadow") && Shown(go)) {
 				Say("  " + go.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + Where(go));
 			}
 		}
