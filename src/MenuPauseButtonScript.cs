@@ -11,6 +11,7 @@ public class MenuPauseButtonScript : MonoBehaviour {
 
 	private bool showing;
 	private Vector3 scale;
+	private bool touching;
 
 	void Start () {
 		// The authored scale, which Show grows back to.
@@ -18,7 +19,11 @@ public class MenuPauseButtonScript : MonoBehaviour {
 	}
 
 	public bool CheckAction() {
-		if (showing) {
+		// A touch counts once, on its first frame, however long it is held.
+		bool held = touching;
+		touching = Input.touchCount > 0;
+
+		if (showing && !held) {
 			// Only single-finger touches are checked.
 			if (Input.touchCount == 1) {
 				Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
