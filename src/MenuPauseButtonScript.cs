@@ -39,7 +39,11 @@ public class MenuPauseButtonScript : MonoBehaviour {
 	}
 
 	public void PauseGame() {
-		menuGameButtonScript.PauseGame();
+		// Only while shown: after a miss the state stays "gameplay" until the end screens show, and
+		// the back key then must not toggle play back on.
+		if (showing) {
+			menuGameButtonScript.PauseGame();
+		}
 	}
 
 	public void Show(bool animate) {
