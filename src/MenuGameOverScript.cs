@@ -678,12 +678,7 @@ public class MenuGameOverScript : MonoBehaviour
 
 			float unlockDelay = 1.5f;
 
-			//high score if we got one
-			if (newHighScore)
-			{
-				//highscore already set
-			}
-			else
+			//best score, a new one included
 			{
 				switch (PlayerPrefs.GetInt ("playmode"))
 				{
