@@ -69,7 +69,7 @@ public class ArrowScript : MonoBehaviour {
 
 		if (warningCount == warningCountWarn) {
 			barScript.BarRedFlash(true);
-			bossScript.ShowBoss(2);
+			bossScript.ShowBoss(2, 1f);
 		} else if (warningCount >= warningCountDemote) {
 			gameScript.Demoted();
 		}
