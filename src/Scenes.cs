@@ -165,7 +165,9 @@ public static class Scenes {
 	static void BuildMenu(Transform menu) {
 		MenuMainScript main = Add<MenuMainScript>(menu.gameObject);
 		main.background = Sprite("background", menu, 0, 0, 10.24f, 3, 1);
-		main.logo = Sprite("logo", menu, 0, 2, 4, 1.5f);
+		main.slideMain = Obj("slideMain", menu);
+		Transform slide = main.slideMain.transform;
+		main.logo = Sprite("logo", slide, 0, 2, 4, 1.5f);
 		main.olly = Sprite("olly", menu, 3.2f, -1.25f, 1.5f, 2);
 		main.ollyBody = Sprite("ollyBody", main.olly.transform, 0, 0, 1.5f, 2);
 		main.ghostCrab = Sprite("ghostCrab", menu, -4, 3, 1, 1);
@@ -176,22 +178,21 @@ public static class Scenes {
 		MenuButtonColorCycle cycle = Add<MenuButtonColorCycle>(play);
 		cycle.color1 = new Color(1, 1, 1);
 		cycle.color2 = new Color(1, 0.8f, 0);
-		MenuButton("buttonCredits", menu, 0, 0, "functionViewCredits");
-		MenuButton("buttonTutorial", menu, 0, 0, "functionStartTutorial");
-		MenuButton("buttonStore", menu, 0, 0, "functionOpenStore");
-		MenuButton("buttonGoals", menu, 0, 0, "functionViewGoals");
-		MenuButton("buttonMoreGames", menu, 0, 0, "functionMoreGames");
-		MenuButton("leaderboardGameCenter", menu, 0, 0, "functionLeaderboard");
-		MenuButton("leaderboardGooglePlay", menu, -1.5f, 0, "functionLeaderboard");
-		MenuButton("achievementsGooglePlay", menu, -0.4f, 0, "functionAchievements");
-		MenuButton("loginGooglePlay", menu, -1.5f, 0, "functionLogIn");
+		MenuButton("buttonCredits", slide, 0, 0, "functionViewCredits");
+		MenuButton("buttonTutorial", slide, 0, 0, "functionStartTutorial");
+		MenuButton("buttonStore", slide, 0, 0, "functionOpenStore");
+		MenuButton("buttonGoals", slide, 0, 0, "functionViewGoals");
+		MenuButton("buttonMoreGames", slide, 0, 0, "functionMoreGames");
+		MenuButton("leaderboardGameCenter", slide, 0, 0, "functionLeaderboard");
+		MenuButton("leaderboardGooglePlay", slide, -1.5f, 0, "functionLeaderboard");
+		MenuButton("achievementsGooglePlay", slide, -0.4f, 0, "functionAchievements");
+		MenuButton("loginGooglePlay", slide, -1.5f, 0, "functionLogIn");
 		string[] links = { "buttonTwitter", "https://twitter.example/game", "buttonFacebook", "https://facebook.example/game",
 			"buttonGoogle", "https://plus.google.example/game", "buttonTumblr", "https://tumblr.example/game" };
 		for (int i = 0; i < links.Length; i += 2) {
-			Add<MenuButtonWeblinkScript>(Button(links[i], menu, 0, 0, 0)).URL = links[i + 1];
+			Add<MenuButtonWeblinkScript>(Button(links[i], slide, 0, 0, 0)).URL = links[i + 1];
 		}
 
-		main.slideMain = Obj("slideMain", menu);
 		main.slideCredits = Obj("slideCredits", menu);
 		Text("credits", main.slideCredits.transform, 0, 0, "CREDITS\nGAME BY THE STUDIO");
 		main.backCredits = MenuButton("backCredits", menu, 0, 0, "functionCreditsBack");
@@ -241,7 +242,6 @@ public static class Scenes {
 		}
 		main.goalsExtraGlow = Sprite("goalsExtraGlow", main.goalsExtra.transform, 0, 0, 1.5f, 1.5f);
 		main.goalsExtraGlow.SetActive(false);
-		main.goalsExtra.SetActive(false);
 		main.backGoals = MenuButton("backGoals", menu, 0, 0, "functionGoalsBack");
 	}
 
