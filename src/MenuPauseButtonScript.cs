@@ -34,7 +34,11 @@ public class MenuPauseButtonScript : MonoBehaviour {
 	}
 
 	public void PauseGame() {
-		menuGameButtonScript.PauseGame();
+		// Only while shown: the back key after a game over (state still "gameplay") must not
+		// toggle play back on.
+		if (showing) {
+			menuGameButtonScript.PauseGame();
+		}
 	}
 
 	public void Show(bool animate) {
