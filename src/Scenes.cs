@@ -96,7 +96,7 @@ public static class Scenes {
 		Add<ActionButtonScript>(actionButton);
 		actionButton.SetActive(false);
 
-		WalkieScript walkie = Add<WalkieScript>(Obj("walkie", game, 0, 0, -1));
+		WalkieScript walkie = Add<WalkieScript>(Obj("walkie", game, 10, 0, -1));
 		GameObject walkieSprite = Button("walkieSprite", walkie.transform, 0, 0, 0);
 		walkie.walkieSprite = walkieSprite.GetComponent<SpriteRenderer>();
 		walkie.walkieSprites = new List<Sprite>();
