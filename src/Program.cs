@@ -115,8 +115,11 @@ public static class Program {
 		return stillFrames >= 3;
 	}
 
+	static float lastTouch = -1f;
+
 	/// <summary>A single finger on the screen for 0.1 s.</summary>
 	static void Touch(Vector2 position) {
+		lastTouch = Time.time;
 		Input.SetTouch(position);
 		Run(0.1f);
 		Input.ClearTouches();
@@ -124,11 +127,12 @@ public static class Program {
 
 	/// <summary>
 	/// A player watching the screen: waits until the player carries and the cursor is over (hit)
-	/// or clear of (miss) a live bar, then taps where no button is.
+	/// or clear of (miss) a live bar, then taps where no button is. The game takes no tap within
+	/// 0.25 s of the last one, so it waits that out first.
 	/// </summary>
 	static void Throw(bool hit) {
 		GameScript game = Find<GameScript>();
-		if (game == null || !RunUntil(() => game.gamePlay && game.playerCarrying && game.barScript.CheckHit(game.arrowScript.transform.position) == hit)) {
+		if (game == null || !RunUntil(() => Time.time > lastTouch + 0.26f && game.gamePlay && game.playerCarrying && game.barScript.CheckHit(game.arrowScript.transform.position) == hit)) {
 			Say("gave up waiting to " + (hit ? "hit" : "miss"));
 			return;
 		}
