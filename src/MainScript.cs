@@ -172,7 +172,7 @@ public class MainScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("amazon") == 1) {
 					leaderboardId = "bungle_leaderboard";
 				} else {
-					leaderboardId = "YOUR_CLASSIC_LEADERBOARD_ID";
+					leaderboardId = "CgkI1fTrrf0bEAIQAA";
 				}
 				#endif
 				Social.Active.ReportScore(PlayerPrefs.GetInt("highscore"), leaderboardId, (bool success) => {
@@ -185,7 +185,7 @@ public class MainScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("amazon") == 1) {
 					leaderboardId = "bungle_leaderboardpro";
 				} else {
-					leaderboardId = "YOUR_PRO_LEADERBOARD_ID";
+					leaderboardId = "CgkI1fTrrf0bEAIQEA";
 				}
 				#endif
 				Social.Active.ReportScore(PlayerPrefs.GetInt("highscorepro"), leaderboardId, (bool success) => {
@@ -198,7 +198,7 @@ public class MainScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("amazon") == 1) {
 					leaderboardId = "bungle_leaderboardsixsigma";
 				} else {
-					leaderboardId = "YOUR_SIXSIGMA_LEADERBOARD_ID";
+					leaderboardId = "CgkI1fTrrf0bEAIQEQ";
 				}
 				#endif
 				Social.Active.ReportScore(PlayerPrefs.GetInt("highscoresixsigma"), leaderboardId, (bool success) => {

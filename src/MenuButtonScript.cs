@@ -243,7 +243,7 @@ public class MenuButtonScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("amazon") == 1) {
 					leaderboardId = "bungle_leaderboard";
 				} else {
-					leaderboardId = "YOUR_CLASSIC_LEADERBOARD_ID";
+					leaderboardId = "CgkI1fTrrf0bEAIQAA";
 				}
 				#endif
 				Social.Active.ReportScore(PlayerPrefs.GetInt("highscore"), leaderboardId, (bool success) => {
@@ -256,7 +256,7 @@ public class MenuButtonScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("amazon") == 1) {
 					leaderboardId = "bungle_leaderboardpro";
 				} else {
-					leaderboardId = "YOUR_PRO_LEADERBOARD_ID";
+					leaderboardId = "CgkI1fTrrf0bEAIQEA";
 				}
 				#endif
 				Social.Active.ReportScore(PlayerPrefs.GetInt("highscorepro"), leaderboardId, (bool success) => {
@@ -269,7 +269,7 @@ public class MenuButtonScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("amazon") == 1) {
 					leaderboardId = "bungle_leaderboardsixsigma";
 				} else {
-					leaderboardId = "YOUR_SIXSIGMA_LEADERBOARD_ID";
+					leaderboardId = "CgkI1fTrrf0bEAIQEQ";
 				}
 				#endif
 				Social.Active.ReportScore(PlayerPrefs.GetInt("highscoresixsigma"), leaderboardId, (bool success) => {

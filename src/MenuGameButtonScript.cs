@@ -279,6 +279,12 @@ public class MenuGameButtonScript : MonoBehaviour
 		}
 	}
 	
+	// The Twitter event is static: a button of an earlier scene would otherwise post again.
+	void OnDestroy()
+	{
+		TwitterManager.loginSucceededEvent -= TwitterLoginSucceeded;
+	}
+	
 	void TwitterLoginSucceeded(string username)
 	{		
 		// Marks a completed login, so later taps post directly instead of showing the dialog.
@@ -517,7 +523,7 @@ public class MenuGameButtonScript : MonoBehaviour
 									}
 									else
 									{
-										((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("LEADERBOARD_CLASSIC_ID");
+										((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("CgkI1fTrrf0bEAIQAA");
 									}
 									break;
 							case 1:
@@ -527,7 +533,7 @@ public class MenuGameButtonScript : MonoBehaviour
 									}
 									else
 									{
-										((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("LEADERBOARD_PRO_ID");
+										((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("CgkI1fTrrf0bEAIQEA");
 									}
 									break;
 							case 2:
@@ -537,7 +543,7 @@ public class MenuGameButtonScript : MonoBehaviour
 									}
 									else
 									{
-										((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("LEADERBOARD_SIXSIGMA_ID");
+										((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("CgkI1fTrrf0bEAIQEQ");
 									}
 									break;
 							default:
@@ -802,7 +808,7 @@ public class MenuGameButtonScript : MonoBehaviour
 					}
 					else
 					{
-						leaderboardName = "LEADERBOARD_CLASSIC_ID";
+						leaderboardName = "CgkI1fTrrf0bEAIQAA";
 					}
 					
 					Social.Active.ReportScore(PlayerPrefs.GetInt("highscore"), leaderboardName , success => {
@@ -821,7 +827,7 @@ public class MenuGameButtonScript : MonoBehaviour
 					}
 					else
 					{
-						leaderboardName = "LEADERBOARD_PRO_ID";
+						leaderboardName = "CgkI1fTrrf0bEAIQEA";
 					}
 					
 					Social.Active.ReportScore(PlayerPrefs.GetInt("highscorepro"), leaderboardName, success => {
@@ -839,7 +845,7 @@ public class MenuGameButtonScript : MonoBehaviour
 					}
 					else
 					{
-						leaderboardName = "LEADERBOARD_SIXSIGMA_ID";
+						leaderboardName = "CgkI1fTrrf0bEAIQEQ";
 					}
 					
 					Social.Active.ReportScore(PlayerPrefs.GetInt("highscoresixsigma"), leaderboardName, success => {

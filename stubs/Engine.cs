@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's object model and frame loop, written for this project from the
 // game's callers: it runs the scripts the way Unity does (Awake, Start, Update, coroutines,
-// deferred Destroy, Instantiate of a hierarchy, LoadLevel) with no renderer, physics engine or audio.
+// deferred Destroy with OnDestroy, Instantiate of a hierarchy, LoadLevel) with no renderer,
+// physics engine or audio.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -343,6 +344,7 @@ namespace UnityEngine
 			go.destroyed = true;
 			foreach (Component c in go.components) {
 				c.destroyed = true;
+				if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
 				if (c is Renderer r && r.ownMaterial != null) r.ownMaterial.destroyed = true;
 			}
 		}
