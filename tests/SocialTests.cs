@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Sign-in, leaderboards, achievements, sharing, more games and the web links. Google Play stays
+/// signed in for the rest of the test process after its first launch, so these hold either way.
+/// </summary>
+public class SocialTests {
+
+	const string classicBoard = "CgkI1fTrrf0bEAIQAA", sixSigmaBoard = "CgkI1fTrrf0bEAIQEQ";
+
+	static string[] FirstPlay() {
+		List<string> commands = new List<string> { "wait 6", "tap buttonPlay" };
+		for (int i = 0; i < 9; i++) {
+			commands.Add("waitfor bossTutorialButton");
+			commands.Add("tap bossTutorialButton");
+		}
+		commands.Add("wait 4");
+		return commands.ToArray();
+	}
+
+	/// <summary>Hits until the score reaches the goal or the run ends, then misses through to the game-over screen.</summary>
+	static int PlayTo(GameRun run, int goal) {
+		GameScript game = run.Find<GameScript>();
+		for (int i = 0; i < 300 && game.ScoreGet() < goal && !run.Do("hit").Contains("gave up"); i++) { }
+		run.Do("miss");
+		if (game.ScoreGet() >= 20) run.Do("waitfor buttonContinueNo", "wait 1", "tap buttonContinueNo");
+		run.Do("waitfor buttonReplay");
+		return game.ScoreGet();
+	}
+
+	static void AssertAchievement(string output, string id, bool reported) {
+		bool found = output.Contains("achievement " + id + " at 100% reported");
+		Assert.True(found == reported, id + (reported ? " not reported" : " reported"));
+	}
+
+	[Fact]
+	public void SignInShowsTheBoardsOnMenuPauseAndGameOver() {
+		using (GameRun run = new GameRun()) {
+			string menu = run.Do("wait 6", "screen");
+			if (menu.Contains("Google Play Games: signed in")) Assert.Contains("Authenticated, checking leaderboards", menu);
+			Assert.Contains("  leaderboardGooglePlay at", menu);
+			Assert.Contains("  achievementsGooglePlay at", menu);
+			Assert.DoesNotContain("  loginGooglePlay at", menu);
+			Assert.Contains("Google Play Games: leaderboard", run.Do("tap leaderboardGooglePlay", "wait 1"));
+			Assert.Contains("Google Play Games: achievement", run.Do("tap achievementsGooglePlay", "wait 1"));
+
+			run.Do(FirstPlay());
+			string pause = run.Do("hit", "key escape", "wait 1", "screen", "tap leaderboardGooglePlay", "wait 1");
+			Assert.Contains("  achievementsGooglePlay at", pause);
+			Assert.DoesNotContain("  loginGooglePlay at", pause);
+			Assert.Contains("leaderboard " + classicBoard, pause);
+
+			string over = run.Do("tap buttonResume", "miss", "waitfor buttonReplay", "screen", "tap leaderboardGooglePlay", "wait 1", "tap achievementsGooglePlay", "wait 1");
+			Assert.Contains("  achievementsGooglePlay at", over);
+			Assert.DoesNotContain("  loginGooglePlay at", over);
+			Assert.Matches("leaderboard " + classicBoard + ": best \\d+ \\(reported: [^)]*1\\)", over);
+			Assert.Contains("Google Play Games: achievement", over.Substring(over.IndexOf("> tap achievementsGooglePlay")));
+		}
+	}
+
+	[Fact]
+	public void GameOverReportsTheScoreToTheModeBoardAndScoreAchievements() {
+		using (GameRun run = new GameRun()) {
+			run.Do(FirstPlay());
+			int start = run.Output.Length;
+			int score = PlayTo(run, 110);
+			Assert.True(score >= 110, "score " + score);
+			string over = run.Output.Substring(start);
+			Assert.Contains("score " + score + " on " + classicBoard + " reported", over);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQAQ", true);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQDA", score >= 110);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQDQ", score >= 130);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQDg", score >= 150);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQEw", false);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQFQ", false);
+		}
+	}
+
+	[Fact]
+	public void SixSigmaGameOverReportsToItsBoardWithItsModeAchievements() {
+		using (GameRun run = new GameRun()) {
+			run.Do(FirstPlay());
+			run.Do("miss", "waitfor buttonExit", "tap buttonExit", "wait 2", "tap buttonPlay", "wait 1", "tap buttonPlaySixSigma", "wait 4");
+			int start = run.Output.Length;
+			int score = PlayTo(run, 50);
+			string over = run.Output.Substring(start);
+			Assert.Contains("score " + score + " on " + sixSigmaBoard + " reported", over);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQFQ", score >= 50);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQFg", score >= 75);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQEw", false);
+			AssertAchievement(over, "CgkI1fTrrf0bEAIQDA", score >= 110);
+			Assert.Contains("leaderboard " + sixSigmaBoard + ": best", run.Do("tap leaderboardGooglePlay", "wait 1"));
+		}
+	}
+
+	[Fact]
+	public void SharingPostsShowsThanksAndTheFirstShareUnlocksExtraJobSeven() {
+		using (GameRun run = new GameRun()) {
+			run.Do(FirstPlay());
+			string facebook = run.Do("miss", "waitfor buttonReplay", "tap buttonFacebook", "wait 0.5", "screen");
+			Assert.Contains("Facebook: POST me/photos", facebook);
+			Assert.Contains("image: ", facebook);
+			Assert.Contains("feed post: \"Bungle!\" - I just scored 0 in Bungle!", facebook);
+			Assert.Contains("event unlockJob { playNum=1, extraUnlock=7 }", facebook);
+			Assert.Contains("jobName: \"BUNGLECADABRA\"", facebook);
+			Assert.Contains("facebookThanks: \"THANKS FOR SHARING!\"", facebook);
+
+			string twitter = run.Do("tap buttonTwitter", "wait 1", "screen");
+			Assert.Matches("Twitter: @.* posts \"I just scored 0 in Bungle!.*\" with image ", twitter);
+			Assert.Contains("event twitterShare", twitter);
+			Assert.DoesNotContain("unlockJob", twitter);
+			Assert.Contains("twitterThanks: \"THANKS FOR TWEETING!\"", twitter);
+			Assert.Equal(2, PlayerPrefs.GetInt("unlockExtraCount7-0"));
+
+			// After a replay the earlier screen's Twitter button is gone and posts nothing.
+			string again = run.Do("tap buttonReplay", "wait 4", "miss", "waitfor buttonTwitter", "tap buttonTwitter", "wait 1");
+			Assert.Single(Regex.Matches(again, "Twitter: @.* posts"));
+			Assert.Equal(3, PlayerPrefs.GetInt("unlockExtraCount7-0"));
+		}
+	}
+
+	[Fact]
+	public void MoreGamesAndWebLinksOpenWithTheirEvents() {
+		using (GameRun run = new GameRun()) {
+			string menu = run.Do("wait 6", "tap buttonMoreGames", "wait 1");
+			Assert.Contains("Analytics: event moreGamesClick { playNum=0 }", menu);
+			Assert.Contains("Chartboost: shows the more apps at Default", menu);
+			Assert.Contains("didCloseMoreAppsEvent", menu);
+			string[] links = { "buttonTwitter", "twitter", "buttonFacebook", "facebook", "buttonGoogle", "plus.google", "buttonTumblr", "tumblr" };
+			for (int i = 0; i < links.Length; i += 2) {
+				string url = "https://" + links[i + 1] + ".example/game";
+				string link = run.Do("tap " + links[i], "wait 1");
+				Assert.Contains("event weblinkClick { playNum=0, url=" + url + " }", link);
+				Assert.Contains("Application.OpenURL: " + url, link);
+			}
+
+			run.Do(FirstPlay());
+			string over = run.Do("miss", "waitfor buttonReplay", "tap buttonMoreGames", "wait 1");
+			string tapped = over.Substring(over.IndexOf("> tap buttonMoreGames"));
+			Assert.Contains("Analytics: event moreGamesClick { playNum=1 }", tapped);
+			Assert.Contains("Chartboost: shows the more apps at Default", tapped);
+		}
+	}
+}
