@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,18 @@ public sealed class GameRun : IDisposable {
 	}
 
 	public string Output { get { return output.ToString(); } }
+
+	/// <summary>A first play: the boss's nine tutorial steps tapped through, then the countdown.</summary>
+	public string FirstPlay() {
+		string printed = Do("wait 6", "tap buttonPlay");
+		for (int i = 0; i < 9; i++) printed += Do("waitfor bossTutorialButton", "tap bossTutorialButton");
+		return printed + Do("wait 4");
+	}
+
+	/// <summary>A script's private field, for state that no text on screen shows.</summary>
+	public static object Field(object script, string name) {
+		return script.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script);
+	}
 
 	public T Find<T>() where T : Component {
 		foreach (GameObject go in Engine.Objects) {

@@ -9,12 +9,10 @@ public class MenuTests {
 
 	/// <summary>A first play through the boss tutorial, one hit and a miss; returns the data folder.</summary>
 	static string Played(params string[] after) {
-		List<string> commands = new List<string> { "wait 6", "tap buttonPlay" };
-		for (int i = 0; i < 9; i++) commands.AddRange(new[] { "waitfor bossTutorialButton", "tap bossTutorialButton" });
-		commands.AddRange(new[] { "wait 4", "hit", "miss", "wait 8" });
-		commands.AddRange(after);
 		using (GameRun run = new GameRun()) {
-			run.Do(commands.ToArray());
+			run.FirstPlay();
+			run.Do("hit", "miss", "wait 8");
+			run.Do(after);
 			return run.data;
 		}
 	}

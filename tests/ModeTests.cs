@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +9,8 @@ public class ModeTests {
 	/// <summary>The tutorial play, a miss and back to the menu; then the mode slide's button.</summary>
 	static GameRun Play(string mode) {
 		GameRun run = new GameRun();
-		run.Do("wait 6", "tap buttonPlay");
-		for (int i = 0; i < 9; i++) run.Do("waitfor bossTutorialButton", "tap bossTutorialButton");
-		run.Do("wait 4", "miss", "wait 8", "tap buttonExit", "wait 3", "tap buttonPlay", "wait 1", "tap " + mode, "wait 4");
+		run.FirstPlay();
+		run.Do("miss", "wait 8", "tap buttonExit", "wait 3", "tap buttonPlay", "wait 1", "tap " + mode, "wait 4");
 		return run;
 	}
 
@@ -25,10 +23,6 @@ public class ModeTests {
 	static bool OnScreen(string name) {
 		GameObject go = Program.Tappable(name);
 		return go != null && Mathf.Abs(go.transform.position.x) < 4;
-	}
-
-	static object Private(object o, string name) {
-		return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
 	static int[] Goal(GameScript game, int job) { return game.goalManagerScript.goalExtraCount[job].ToArray(); }
@@ -67,7 +61,7 @@ public class ModeTests {
 			Assert.True(most >= 4);
 			Assert.False(movedBefore20);
 			// +0.5 a stage in pro, from 3
-			Assert.Equal(3f + 0.5f * (int)Private(game, "sceneCount"), (float)Private(game, "moveSpeed"));
+			Assert.Equal(3f + 0.5f * (int)GameRun.Field(game, "sceneCount"), (float)GameRun.Field(game, "moveSpeed"));
 		}
 	}
 
@@ -150,7 +144,7 @@ public class ModeTests {
 			float barsY = bars.position.y, arrowY = arrow.position.y, scoreY = score.position.y;
 			SpriteRenderer green = game.barScript.barGreens[0].GetComponent<SpriteRenderer>();
 			game.PowerupSpeedDown();
-			Assert.Equal(2.5f, (float)Private(game, "moveSpeed"));
+			Assert.Equal(2.5f, (float)GameRun.Field(game, "moveSpeed"));
 			game.PowerupHUDFlip();
 			game.PowerupCrystalBall();
 			game.PowerupEarthquake();
@@ -174,7 +168,7 @@ public class ModeTests {
 	public void WalkerComesFromTheSecondStageAndIsBonkedOrLetPass() {
 		using (GameRun run = Play("buttonPlayClassic")) {
 			GameScript game = run.Find<GameScript>();
-			HitUntil(run, () => (int)Private(game, "sceneCount") == 1);
+			HitUntil(run, () => (int)GameRun.Field(game, "sceneCount") == 1);
 			Assert.False(game.walkieScript.gameObject.activeSelf);
 			HitUntil(run, () => OnScreen("walkieSprite"));
 			string said = run.Do("wait 0.3", "tap walkieSprite", "wait 0.1");

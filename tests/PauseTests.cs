@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +7,8 @@ public class PauseTests {
 
 	/// <summary>The first play: the nine tutorial steps, the countdown, then one scoring hit.</summary>
 	static void StartPlay(GameRun run) {
-		List<string> commands = new List<string> { "wait 6", "tap buttonPlay" };
-		for (int i = 0; i < 9; i++) commands.AddRange(new[] { "waitfor bossTutorialButton", "tap bossTutorialButton" });
-		commands.AddRange(new[] { "wait 4", "hit", "wait 0.5" });
-		run.Do(commands.ToArray());
+		run.FirstPlay();
+		run.Do("hit", "wait 0.5");
 	}
 
 	/// <summary>Plays to 20 points or more, then misses and waits for the continue overlay.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -21,10 +20,6 @@ public class PlayTests {
 			printed += run.Do("tap bossTutorialButton");
 		}
 		return printed + run.Do("wait 4");
-	}
-
-	static object Field(object o, string name) {
-		return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
 	[Fact]
@@ -48,7 +43,7 @@ public class PlayTests {
 		using (GameRun run = new GameRun()) {
 			Tutorial(run);
 			GameScript game = run.Find<GameScript>();
-			float speed = (float)Field(game.arrowScript, "moveSpeed");
+			float speed = (float)GameRun.Field(game.arrowScript, "moveSpeed");
 			for (int i = 1; i <= 3; i++) Assert.Contains("scoreCounter: \"" + i + "\"", run.Do("hit", "screen"));
 			Assert.False(game.powerupZone);
 
@@ -64,7 +59,7 @@ public class PlayTests {
 			Assert.True(game.backgroundScript.scenes[1].activeSelf && !game.backgroundScript.scenes[0].activeSelf);
 			Assert.Equal(game.backgroundScript.colors[1], Camera.main.backgroundColor);
 			Assert.True(game.playerScript.bodies[1].activeSelf && !game.playerScript.bodies[0].activeSelf);
-			Assert.True((float)Field(game.arrowScript, "moveSpeed") > speed);
+			Assert.True((float)GameRun.Field(game.arrowScript, "moveSpeed") > speed);
 			while (!game.playerCarrying) run.Do("wait 0.1");
 			Assert.Equal("item-job1", game.playerScript.carryObject.GetComponent<SpriteRenderer>().sprite.name);
 
@@ -90,7 +85,7 @@ public class PlayTests {
 				Assert.DoesNotContain("gave up", run.Do("hit"));
 				int score = game.ScoreGet();
 				int n = Array.FindIndex(sets, s => s[0].transform.parent.gameObject.activeSelf) + 1;
-				bool moving = (bool)Field(sets[n - 1][0].GetComponent<BarObjectScript>(), "moving");
+				bool moving = (bool)GameRun.Field(sets[n - 1][0].GetComponent<BarObjectScript>(), "moving");
 				float size = sets[n - 1][0].transform.localScale.x;
 				Assert.True(n <= (score >= 35 ? 5 : score >= 20 ? 4 : 3), n + " bars at " + score);
 				Assert.True(score >= 60 || !moving, "moving at " + score);
@@ -117,7 +112,7 @@ public class PlayTests {
 			int warnedAt = 0;
 			while (game.ScoreGet() == scores[6]) {
 				run.Do("wait 0.05");
-				if (warnedAt == 0 && (bool)Field(game.barScript, "barRedFlashing")) warnedAt = game.arrowScript.passCount;
+				if (warnedAt == 0 && (bool)GameRun.Field(game.barScript, "barRedFlashing")) warnedAt = game.arrowScript.passCount;
 			}
 			Assert.Equal(3, warnedAt);
 			Assert.Equal(5, game.arrowScript.passCount);
@@ -125,7 +120,7 @@ public class PlayTests {
 			Assert.Equal(scores[1].ToString(), game.hudScript.scoreCounter.text);
 			Assert.Equal("DEMOTED!", game.bossScript.bossText.text);
 			Assert.True(game.backgroundScript.scenes[0].activeSelf && !game.backgroundScript.scenes[1].activeSelf);
-			Assert.False((bool)Field(game.barScript, "barRedFlashing"));
+			Assert.False((bool)GameRun.Field(game.barScript, "barRedFlashing"));
 
 			// With fewer than 5 hits left the next demotion fires the player.
 			while (game.gamePlay) run.Do("wait 0.05");

@@ -1,16 +1,8 @@
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class ProgressTests {
-
-	static string[] FirstPlay() {
-		List<string> c = new List<string> { "wait 6", "tap buttonPlay" };
-		for (int i = 0; i < 9; i++) { c.Add("waitfor bossTutorialButton"); c.Add("tap bossTutorialButton"); }
-		c.Add("wait 4");
-		return c.ToArray();
-	}
 
 	static readonly string[] PlayClassic = { "wait 6", "tap buttonPlay", "wait 1", "tap buttonPlayClassic", "wait 4" };
 
@@ -26,7 +18,7 @@ public class ProgressTests {
 	[Fact]
 	public void StandardGoalUnlocksTheNextJobWithItsPopup() {
 		using (GameRun run = new GameRun()) {
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			for (int i = 0; i < 10; i++) run.Do("hit");
 			string popup = run.Do("miss", "wait 4", "screen");
 			Assert.Contains("jobName: \"EMPIRE STATE BUNGLE\"", popup);
@@ -78,7 +70,7 @@ public class ProgressTests {
 	[Fact]
 	public void SavedDataOutlivesTheProgram() {
 		using (GameRun run = new GameRun()) {
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			run.Do("hit", "key escape", "wait 0.5", "tap buttonSound", "wait 0.5", "tap buttonMusic", "wait 0.5");
 			Assert.Equal(0, MusicVolume);
 			run.Do("tap buttonResume", "wait 1", "miss", "waitfor buttonReplay");
@@ -100,7 +92,7 @@ public class ProgressTests {
 		using (GameRun run = new GameRun()) {
 			Assert.Contains("music musicTitle", run.Do("wait 6"));
 			Assert.Equal(0.8f, MusicVolume);
-			string countdown = run.Do(FirstPlay());
+			string countdown = run.FirstPlay();
 			Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(countdown, "plays soundCount1 at volume 1\\b").Count);
 			Assert.Contains("plays soundCount2 at volume 1", countdown);
 			Assert.Contains("music musicGame", countdown);

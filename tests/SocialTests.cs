@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -10,16 +9,6 @@ using Xunit;
 public class SocialTests {
 
 	const string classicBoard = "CgkI1fTrrf0bEAIQAA", sixSigmaBoard = "CgkI1fTrrf0bEAIQEQ";
-
-	static string[] FirstPlay() {
-		List<string> commands = new List<string> { "wait 6", "tap buttonPlay" };
-		for (int i = 0; i < 9; i++) {
-			commands.Add("waitfor bossTutorialButton");
-			commands.Add("tap bossTutorialButton");
-		}
-		commands.Add("wait 4");
-		return commands.ToArray();
-	}
 
 	/// <summary>Hits until the score reaches the goal or the run ends, then misses through to the game-over screen.</summary>
 	static int PlayTo(GameRun run, int goal) {
@@ -47,7 +36,7 @@ public class SocialTests {
 			Assert.Contains("Google Play Games: leaderboard", run.Do("tap leaderboardGooglePlay", "wait 1"));
 			Assert.Contains("Google Play Games: achievement", run.Do("tap achievementsGooglePlay", "wait 1"));
 
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			string pause = run.Do("hit", "key escape", "wait 1", "screen", "tap leaderboardGooglePlay", "wait 1");
 			Assert.Contains("  achievementsGooglePlay at", pause);
 			Assert.DoesNotContain("  loginGooglePlay at", pause);
@@ -64,7 +53,7 @@ public class SocialTests {
 	[Fact]
 	public void GameOverReportsTheScoreToTheModeBoardAndScoreAchievements() {
 		using (GameRun run = new GameRun()) {
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			int start = run.Output.Length;
 			int score = PlayTo(run, 110);
 			Assert.True(score >= 110, "score " + score);
@@ -82,7 +71,7 @@ public class SocialTests {
 	[Fact]
 	public void SixSigmaGameOverReportsToItsBoardWithItsModeAchievements() {
 		using (GameRun run = new GameRun()) {
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			run.Do("miss", "waitfor buttonExit", "tap buttonExit", "wait 2", "tap buttonPlay", "wait 1", "tap buttonPlaySixSigma", "wait 4");
 			int start = run.Output.Length;
 			int score = PlayTo(run, 50);
@@ -99,7 +88,7 @@ public class SocialTests {
 	[Fact]
 	public void SharingPostsShowsThanksAndTheFirstShareUnlocksExtraJobSeven() {
 		using (GameRun run = new GameRun()) {
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			string facebook = run.Do("miss", "waitfor buttonReplay", "tap buttonFacebook", "wait 0.5", "screen");
 			Assert.Contains("Facebook: POST me/photos", facebook);
 			Assert.Contains("image: ", facebook);
@@ -137,7 +126,7 @@ public class SocialTests {
 				Assert.Contains("Application.OpenURL: " + url, link);
 			}
 
-			run.Do(FirstPlay());
+			run.FirstPlay();
 			string over = run.Do("miss", "waitfor buttonReplay", "tap buttonMoreGames", "wait 1");
 			string tapped = over.Substring(over.IndexOf("> tap buttonMoreGames"));
 			Assert.Contains("Analytics: event moreGamesClick { playNum=1 }", tapped);
