@@ -255,8 +255,8 @@ public class GameScript : MonoBehaviour {
 		if(gameOver){
 			gameOverTimer += Time.deltaTime;
 		}
-		// Escape pauses only while state is "gameplay". GameStart sets that state after the
-		// countdown, and StartScene clears it.
+		// Escape pauses only while state is "gameplay". GameStart and ContinueGame set that state
+		// after the countdown, and StartScene clears it.
 		if(Input.GetKeyUp(KeyCode.Escape) && PlayerPrefs.GetString("state") == "gameplay"){
 			pauseButtonScript.PauseGame();
 		}
@@ -401,6 +401,7 @@ public class GameScript : MonoBehaviour {
 		ShowTimer();
 		
 		yield return new WaitForSeconds(2.75f);
+		PlayerPrefs.SetString("state", "gameplay");
 		gamePlay = true;
 		gameOver = false;
 		

@@ -106,9 +106,10 @@ public static class Program {
 	static Vector3 lastPlace;
 	static int stillFrames;
 
-	/// <summary>Tappable, and its tweens done: the same place and size for a few frames.</summary>
+	/// <summary>Tappable on screen, and its tweens done: the same place and size for a few frames.</summary>
 	static bool Settled(string name) {
 		GameObject go = Tappable(name);
+		if (go != null && !OnScreen(go)) go = null;
 		Vector3 place = go == null ? Vector3.zero : go.transform.position + go.transform.lossyScale * 100;
 		stillFrames = go != null && place == lastPlace ? stillFrames + 1 : 0;
 		lastPlace = place;
@@ -182,10 +183,14 @@ public static class Program {
 		return scale.x != 0 && scale.y != 0;
 	}
 
+	static bool OnScreen(GameObject go) {
+		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+	}
+
 	static string Where(GameObject go) {
 		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
-		bool onScreen = p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
-		return string.Format(CultureInfo.InvariantCulture, " at ({0:F0}, {1:F0}){2}", p.x, p.y, onScreen ? "" : " off screen");
+		return string.Format(CultureInfo.InvariantCulture, " at ({0:F0}, {1:F0}){2}", p.x, p.y, OnScreen(go) ? "" : " off screen");
 	}
 
 	static void Say(string text) {

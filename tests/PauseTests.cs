@@ -101,8 +101,11 @@ public class PauseTests {
 			Assert.Contains("SoundKit: plays soundCount2", resumed);
 			Assert.True(game.gamePlay);
 			Assert.Equal(stage, game.GetStageNum());
+			// The back key pauses the resumed play as it does any play.
+			Assert.Contains("  buttonResume at", run.Do("key escape", "wait 1", "screen"));
+			Assert.False(game.gamePlay);
 
-			string end = run.Do("miss", "wait 6", "screen");
+			string end = run.Do("tap buttonResume", "wait 1", "miss", "wait 6", "screen");
 			Assert.Contains("SoundKit: music musicGameOver", end);
 			Assert.DoesNotContain("buttonContinueYes", end);
 		}
