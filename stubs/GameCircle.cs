@@ -6,7 +6,8 @@ using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-public class GameCircleSocial : ISocialPlatform, ILocalUser
+/// <summary>GameCircle's platform: no service here, so it is the plain platform with none behind it.</summary>
+public class GameCircleSocial : NoSocialPlatform
 {
 	static GameCircleSocial instance;
 
@@ -18,28 +19,6 @@ public class GameCircleSocial : ISocialPlatform, ILocalUser
 			return instance;
 		}
 	}
-
-	public ILocalUser localUser { get { return this; } }
-	public bool authenticated { get { return false; } }
-
-	public void Authenticate(Action<bool> callback)
-	{
-		Debug.Log("GameCircle: service not ready, sign-in fails");
-		if (callback != null) Engine.NextFrame(() => callback(false));
-	}
-
-	public void ReportScore(long score, string board, Action<bool> callback)
-	{
-		if (callback != null) callback(false);
-	}
-
-	public void ReportProgress(string achievementId, double progress, Action<bool> callback)
-	{
-		if (callback != null) callback(false);
-	}
-
-	public void ShowLeaderboardUI() { Debug.Log("GameCircle: service not ready, no leaderboards"); }
-	public void ShowAchievementsUI() { Debug.Log("GameCircle: service not ready, no achievements"); }
 }
 
 public static class AGSClient
