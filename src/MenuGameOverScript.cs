@@ -70,7 +70,6 @@ public class MenuGameOverScript : MonoBehaviour
 		leaderboardGooglePlay.transform.position = new Vector3 (screenHalfWidth - 1.75f, screenHalfHeight - 0.55f, leaderboardGooglePlay.transform.position.z);
 		achievementsGooglePlay.transform.position = new Vector3 (screenHalfWidth - 2.85f, screenHalfHeight - 0.55f, achievementsGooglePlay.transform.position.z);
 		loginGooglePlay.transform.position = new Vector3 (screenHalfWidth - 1.75f, screenHalfHeight - 0.55f, loginGooglePlay.transform.position.z);
-		SetSocialButtons ();
 
 		facebookThanks.SetActive (false);
 		twitterThanks.SetActive (false);

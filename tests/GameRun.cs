@@ -19,8 +19,17 @@ public sealed class GameRun : IDisposable {
 	public GameRun(string data = null, string size = "1024x768") {
 		this.data = data ?? Directory.CreateTempSubdirectory("game-test").FullName;
 		Console.SetOut(output);
+		// A new launch, as the program starts afresh: no Google Play sign-in left from an earlier run.
+		typeof(GooglePlayGames.PlayGamesPlatform).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		string[] wh = size.Split('x');
 		Program.Boot(int.Parse(wh[0]), int.Parse(wh[1]), 1, this.data);
+	}
+
+	/// <summary>A launch on saved data written beforehand: a player past the first play.</summary>
+	public static GameRun Launch(string ints) {
+		string data = Directory.CreateTempSubdirectory("game-test").FullName;
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"ints\":{\"plays\":1,\"tutorial\":0" + ints + "},\"strings\":{}}");
+		return new GameRun(data);
 	}
 
 	/// <summary>Runs the commands and returns what they printed.</summary>

@@ -1,17 +1,9 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class ProgressTests {
 
 	static readonly string[] PlayClassic = { "wait 6", "tap buttonPlay", "wait 1", "tap buttonPlayClassic", "wait 4" };
-
-	/// <summary>A launch on saved data written beforehand: a player past the first play.</summary>
-	static GameRun Launch(string ints) {
-		string data = Directory.CreateTempSubdirectory("game-test").FullName;
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"ints\":{\"plays\":1,\"tutorial\":0" + ints + "},\"strings\":{}}");
-		return new GameRun(data);
-	}
 
 	static float MusicVolume { get { return SoundKit.instance.backgroundSound.audioSource.volume; } }
 
@@ -40,7 +32,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void ExtraJobsAddTheRunsCountsAndUnlockInTurn() {
-		using (GameRun run = Launch(",\"unlockExtraCount8-0\":2,\"unlockExtraCount8-1\":1,\"unlockExtraCount8-2\":1999"
+		using (GameRun run = GameRun.Launch(",\"unlockExtraCount8-0\":2,\"unlockExtraCount8-1\":1,\"unlockExtraCount8-2\":1999"
 			+ ",\"unlockExtraCount12-0\":10,\"unlockExtraCount12-1\":10,\"unlockExtraCount12-2\":499")) {
 			run.Do(PlayClassic);
 			string first = run.Do("hit", "miss", "wait 4", "screen", "key escape", "wait 0.5");
@@ -113,7 +105,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void InterstitialShowsEveryFewGamesAfterTheScreenComesIn() {
-		using (GameRun run = Launch(",\"adcount\":1")) {
+		using (GameRun run = GameRun.Launch(",\"adcount\":1")) {
 			run.Do(PlayClassic);
 			MenuGameOverScript menu = run.Find<MenuGameOverScript>();
 			string before = run.Do("miss", "wait 4.5");
@@ -135,7 +127,7 @@ public class ProgressTests {
 	public void NoInterstitialOrNoAdsButtonWhenNoAdsIsOwned() {
 		try {
 			Unibiller.SetPurchaseCountForTest("com.zenronia.bungle.ads", 1);
-			using (GameRun run = Launch(",\"adcount\":1")) {
+			using (GameRun run = GameRun.Launch(",\"adcount\":1")) {
 				run.Do(PlayClassic);
 				string over = run.Do("miss", "waitfor buttonReplay", "wait 3", "screen");
 				Assert.DoesNotContain("shows the interstitial", over);

@@ -2,10 +2,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Sign-in, leaderboards, achievements, sharing, more games and the web links. Google Play stays
-/// signed in for the rest of the test process after its first launch, so these hold either way.
-/// </summary>
+/// <summary>Sign-in, leaderboards, achievements, sharing, more games and the web links.</summary>
 public class SocialTests {
 
 	const string classicBoard = "CgkI1fTrrf0bEAIQAA", sixSigmaBoard = "CgkI1fTrrf0bEAIQEQ";
@@ -29,7 +26,7 @@ public class SocialTests {
 	public void SignInShowsTheBoardsOnMenuPauseAndGameOver() {
 		using (GameRun run = new GameRun()) {
 			string menu = run.Do("wait 6", "screen");
-			if (menu.Contains("Google Play Games: signed in")) Assert.Contains("Authenticated, checking leaderboards", menu);
+			Assert.Contains("Authenticated, checking leaderboards", menu);
 			Assert.Contains("  leaderboardGooglePlay at", menu);
 			Assert.Contains("  achievementsGooglePlay at", menu);
 			Assert.DoesNotContain("  loginGooglePlay at", menu);
@@ -47,6 +44,17 @@ public class SocialTests {
 			Assert.DoesNotContain("  loginGooglePlay at", over);
 			Assert.Matches("leaderboard " + classicBoard + ": best \\d+ \\(reported: [^)]*1\\)", over);
 			Assert.Contains("Google Play Games: achievement", over.Substring(over.IndexOf("> tap achievementsGooglePlay")));
+		}
+		// A player who declined the first sign-in signs in from the game-over screen.
+		using (GameRun run = GameRun.Launch(",\"googleplaylogins\":1")) {
+			string over = run.Do("wait 6", "tap buttonPlay", "wait 1", "tap buttonPlayClassic", "wait 4", "hit", "miss", "waitfor buttonReplay", "screen");
+			Assert.Contains("  loginGooglePlay at", over);
+			Assert.DoesNotContain("  leaderboardGooglePlay at", over);
+			string signedIn = run.Do("tap loginGooglePlay", "wait 1", "screen", "tap leaderboardGooglePlay", "wait 1");
+			Assert.Contains("score 1 on " + classicBoard + " reported", signedIn);
+			Assert.Contains("  achievementsGooglePlay at", signedIn);
+			Assert.DoesNotContain("  loginGooglePlay at", signedIn);
+			Assert.Contains("leaderboard " + classicBoard + ": best 1", signedIn);
 		}
 	}
 
