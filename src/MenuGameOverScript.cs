@@ -677,7 +677,12 @@ public class MenuGameOverScript : MonoBehaviour
 
 			float unlockDelay = 1.5f;
 
-			//best score, a new one included
+			//high score if we got one
+			if (newHighScore)
+			{
+				//highscore already set
+			}
+			else
 			{
 				switch (PlayerPrefs.GetInt ("playmode"))
 				{

@@ -172,7 +172,7 @@ public static class Scenes {
 		main.ollyBody = Sprite("ollyBody", main.olly.transform, 0, 0, 1.5f, 2);
 		main.ghostCrab = Sprite("ghostCrab", menu, -4, 3, 1, 1);
 		main.speechBubble = Sprite("speechBubble", menu, 1, 0.8f, 3, 1.5f);
-		main.speechBubbleText = Text("speechBubbleText", main.speechBubble.transform, 0, 0, "");
+		main.speechBubbleText = Text("speechBubbleText", main.speechBubble.transform, 0, 0, "CHECK THE JOBS MENU\nFOR HOW TO UNLOCK\nNEW CONTENT!");
 		GameObject play = MenuButton("buttonPlay", menu, 0, -0.6f, "functionStartGame");
 		play.transform.localScale = new Vector3(1.5f, 1.5f, 1);
 		MenuButtonColorCycle cycle = Add<MenuButtonColorCycle>(play);
@@ -201,8 +201,8 @@ public static class Scenes {
 		main.storeDefault = Obj("storeDefault", main.slideStore.transform);
 		MenuButton("buttonNoAds", main.storeDefault.transform, -1.5f, 0, "functionStoreNoAds");
 		MenuButton("buttonRestore", main.storeDefault.transform, 1.5f, 0, "functionStoreRestore");
-		main.noAdsPrice = Text("noAdsPrice", main.storeDefault.transform, -1.5f, -1, "");
-		main.noAdsPriceDropshadow = Text("noAdsPriceDropshadow", main.storeDefault.transform, -1.5f, -1, "");
+		main.noAdsPrice = Text("noAdsPrice", main.storeDefault.transform, -1.5f, -1, "BUY");
+		main.noAdsPriceDropshadow = Text("noAdsPriceDropshadow", main.storeDefault.transform, -1.5f, -1, "BUY");
 		main.storeBought = Obj("storeBought", main.slideStore.transform);
 		Text("thanks", main.storeBought.transform, 0, 0, "THANK YOU\nFOR YOUR\nSUPPORT!");
 		main.storeBought.SetActive(false);
@@ -305,8 +305,9 @@ public static class Scenes {
 		menu.bottom = Obj("bottom", gameOver);
 		string[] texts = { "gameMode", "gameOverScore", "gameOverHighScore", "gameOverGoal" };
 		for (int i = 0; i < texts.Length; i++) {
-			Text(texts[i], gameOver, 0, 2.2f - i * 0.7f, "");
-			Text(texts[i] + "Dropshadow", gameOver, 0, 2.2f - i * 0.7f, "");
+			string text = texts[i] == "gameOverHighScore" ? "NEW BEST!" : "";
+			Text(texts[i], gameOver, 0, 2.2f - i * 0.7f, text);
+			Text(texts[i] + "Dropshadow", gameOver, 0, 2.2f - i * 0.7f, text);
 		}
 
 		GameObject popup = Engine.Prefab(Sprite("menuUnlock", null, 0, 0, 4, 2, -30));

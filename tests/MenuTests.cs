@@ -158,6 +158,7 @@ public class MenuTests {
 			Assert.Contains("Purchase failed: " + noAds, store);
 			Assert.Contains("Transactions restored.", store);
 			Assert.Contains("  buttonNoAds at (362, 384)", store);
+			Assert.Contains("noAdsPrice: \"BUY\"", store);
 			Assert.Contains("  buttonStore at (317, 164)", run.Do("tap backStore", "wait 1.5", "screen"));
 		}
 	}

@@ -139,7 +139,7 @@ public class PlayTests {
 			string printed = run.Do("wait 8", "screen");
 			Assert.Contains("gameMode: \"CLASSIC MODE\"", printed);
 			Assert.Contains("gameOverScore: \"SCORE: 2\"", printed);
-			Assert.Contains("gameOverHighScore: \"BEST: 2\"", printed);
+			Assert.Contains("gameOverHighScore: \"NEW BEST!\"", printed);
 			Assert.Contains("gameOverGoal: \"SCORE 10 POINTS TO", printed);
 			Assert.Equal(2, PlayerPrefs.GetInt("highscore"));
 		}
@@ -163,6 +163,7 @@ public class PlayTests {
 			// The menu's buttons are in place at once, with no entrance.
 			printed = run.Do("tap buttonExit", "wait 0.3", "screen");
 			Assert.Contains("highScoreClassic: \"BEST: 2\"", printed);
+			Assert.Contains("speechBubbleText: \"CHECK THE JOBS MENU\\nFOR HOW TO UNLOCK\\nNEW CONTENT!\"", printed);
 			Assert.Contains("  buttonCredits at (102, 164)", printed);
 			Assert.Contains("  buttonPlay at", printed);
 		}
