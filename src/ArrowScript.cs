@@ -31,11 +31,15 @@ public class ArrowScript : MonoBehaviour {
 
 	/// <summary>
 	/// Passes while carrying: the third flashes the red bar and the boss scolds, the fifth
-	/// demotes (GameScript.Demoted then clears the count).
+	/// demotes (GameScript.Demoted then clears the count), or the first pass after the scold is
+	/// over: BossScript.ShowBoss drops the demotion's line while the boss is still up, which
+	/// takes 1.7 s (0.3 s in, 1.1 s shown, 0.3 s out).
 	/// </summary>
 	private int warningCount;
 	private int warningCountWarn = 3;
 	private int warningCountDemote = 5;
+	private float scoldTime = 1.7f;
+	private float warnTime;
 
 	void Update () {
 		if (gameScript.gamePlay) {
@@ -70,7 +74,8 @@ public class ArrowScript : MonoBehaviour {
 		if (warningCount == warningCountWarn) {
 			barScript.BarRedFlash(true);
 			bossScript.ShowBoss(2, 1f);
-		} else if (warningCount >= warningCountDemote) {
+			warnTime = Time.time;
+		} else if (warningCount >= warningCountDemote && Time.time > warnTime + scoldTime) {
 			gameScript.Demoted();
 		}
 	}

@@ -139,8 +139,8 @@ public class WalkieScript : MonoBehaviour {
 		Vector2 touchPos = new Vector2(wp.x, wp.y);
 	
 		// OverlapPoint returns a single collider, so the tap counts only when that collider is the
-		// walker's.
-		if( walkieSprite.gameObject.collider2D == Physics2D.OverlapPoint(touchPos) ) {
+		// walker's, and only while it can still be bonked.
+		if( canBonk && walkieSprite.gameObject.collider2D == Physics2D.OverlapPoint(touchPos) ) {
 			Bonk();
 
 			return true;

@@ -171,9 +171,12 @@ public class ModeTests {
 			HitUntil(run, () => (int)GameRun.Field(game, "sceneCount") == 1);
 			Assert.False(game.walkieScript.gameObject.activeSelf);
 			HitUntil(run, () => OnScreen("walkieSprite"));
-			string said = run.Do("wait 0.3", "tap walkieSprite", "wait 0.1");
+			string said = run.Do("wait 0.3", "tap walkieSprite", "wait 0.2");
 			Assert.Contains("soundBonk", said);
 			Assert.EndsWith("-bonk", game.walkieScript.walkieSprite.sprite.name);
+			// Once bonked it takes no more taps: another is an ordinary tap (a miss forgiven here).
+			game.PowerupMulligan();
+			Assert.DoesNotContain("nothing to tap", run.Do("tap walkieSprite"));
 			Assert.Equal(1, game.scoreBonkCount);
 			Assert.Equal(1, Goal(game, 1)[2]);
 			HitUntil(run, () => !game.walkieScript.isActive);

@@ -130,6 +130,18 @@ public class PlayTests {
 	}
 
 	[Fact]
+	public void ADemotionAtSpeedWaitsForTheScoldToShowItsLine() {
+		using (GameRun run = new GameRun()) {
+			run.FirstPlay();
+			GameScript game = run.Find<GameScript>();
+			while ((float)GameRun.Field(game.arrowScript, "moveSpeed") < 8) Assert.DoesNotContain("gave up", run.Do("hit"));
+			int score = game.ScoreGet();
+			while (game.ScoreGet() == score) run.Do("wait 0.05");
+			Assert.Equal("DEMOTED!", game.bossScript.bossText.text);
+		}
+	}
+
+	[Fact]
 	public void AMissEndsTheRunOnTheGameOverScreen() {
 		using (GameRun run = new GameRun()) {
 			Tutorial(run);
