@@ -41,7 +41,9 @@ public static class Program {
 	public static void Boot(int width, int height, int seed, string dataPath) {
 		Screen.width = width;
 		Screen.height = height;
-		if (seed >= 0) UnityEngine.Random.seed = seed;
+		if (seed >= 0) {
+			UnityEngine.Random.seed = seed;
+		}
 		Application.persistentDataPath = dataPath;
 		Engine.quit = false;
 		Time.timeScale = 1f;
@@ -51,14 +53,18 @@ public static class Program {
 
 	public static void Execute(string line) {
 		string[] words = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		if (words.Length == 0 || words[0].StartsWith("#")) return;
+		if (words.Length == 0 || words[0].StartsWith("#")) {
+			return;
+		}
 		Console.WriteLine("[{0,8:F2}] > {1}", Time.time, line.Trim());
 		switch (words[0]) {
 		case "wait":
 			Run(float.Parse(words[1], CultureInfo.InvariantCulture));
 			break;
 		case "waitfor":
-			if (!RunUntil(() => Settled(words[1]))) Say("gave up waiting for " + words[1]);
+			if (!RunUntil(() => Settled(words[1]))) {
+				Say("gave up waiting for " + words[1]);
+			}
 			break;
 		case "tap":
 			GameObject target = Tappable(words[1]);
@@ -76,8 +82,12 @@ public static class Program {
 			Throw(words[0] == "hit");
 			break;
 		case "key":
-			Input.SetKeyUp(KeyCode.Escape);
-			Engine.Step();
+			if (words.Length > 1 && words[1] == "escape") {
+				Input.SetKeyUp(KeyCode.Escape);
+				Engine.Step();
+			} else {
+				Say("unknown key: " + (words.Length > 1 ? words[1] : "(none)"));
+			}
 			break;
 		case "screen":
 			PrintScreen();
@@ -92,12 +102,16 @@ public static class Program {
 	}
 
 	public static void Run(float seconds) {
-		for (int i = (int)Math.Round(seconds / Engine.frameTime); i > 0 && !Engine.quit; i--) Engine.Step();
+		for (int i = (int)Math.Round(seconds / Engine.frameTime); i > 0 && !Engine.quit; i--) {
+			Engine.Step();
+		}
 	}
 
 	static bool RunUntil(Func<bool> done) {
 		for (float t = 0; t < giveUp && !Engine.quit; t += Engine.frameTime) {
-			if (done()) return true;
+			if (done()) {
+				return true;
+			}
 			Engine.Step();
 		}
 		return done();
@@ -109,7 +123,9 @@ public static class Program {
 	/// <summary>Tappable on screen, and its tweens done: the same place and size for a few frames.</summary>
 	static bool Settled(string name) {
 		GameObject go = Tappable(name);
-		if (go != null && !OnScreen(go)) go = null;
+		if (go != null && !OnScreen(go)) {
+			go = null;
+		}
 		Vector3 place = go == null ? Vector3.zero : go.transform.position + go.transform.lossyScale * 100;
 		stillFrames = go != null && place == lastPlace ? stillFrames + 1 : 0;
 		lastPlace = place;
@@ -143,7 +159,9 @@ public static class Program {
 	static T Find<T>() where T : Component {
 		foreach (GameObject go in Engine.Objects) {
 			T found = go.GetComponent<T>();
-			if (found != null && go.activeInHierarchy) return found;
+			if (found != null && go.activeInHierarchy) {
+				return found;
+			}
 		}
 		return null;
 	}
@@ -151,7 +169,9 @@ public static class Program {
 	/// <summary>The active object of that name that a touch on its centre would reach.</summary>
 	public static GameObject Tappable(string name) {
 		foreach (GameObject go in Engine.Objects) {
-			if (go.name == name && IsTappable(go)) return go;
+			if (go.name == name && IsTappable(go)) {
+				return go;
+			}
 		}
 		return null;
 	}
@@ -167,6 +187,14 @@ public static class Program {
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null && go.activeInHierarchy && text.text != "" && !go.name.ToLower().Contains("dropshadow") && Shown(go)) {
 				Say("  " + go.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + Where(go));
+			}
+		}
+		Say("sprites:");
+		foreach (GameObject go in Engine.Objects) {
+			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+			if (sprite != null && sprite.sprite != null && go.activeInHierarchy && Shown(go) && OnScreen(go)) {
+				float width = sprite.bounds.size.x * Screen.height / (2f * Camera.main.orthographicSize);
+				Say(string.Format(CultureInfo.InvariantCulture, "  {0} [{1}]{2}, {3:F0} wide", go.name, sprite.sprite.name, Where(go), width));
 			}
 		}
 		Say("tappable:");

@@ -48,7 +48,9 @@ public static class Scenes {
 		BuildContinue(main.continueMenu.transform);
 		BuildGameOver(main.gameOver.transform);
 
-		foreach (MonoBehaviour script in scripts.ToArray()) Wire(script);
+		foreach (MonoBehaviour script in scripts.ToArray()) {
+			Wire(script);
+		}
 	}
 
 	static void BuildGame(Transform game) {
@@ -69,7 +71,9 @@ public static class Scenes {
 		for (int i = 0; i < standardJobs + extraJobs; i++) {
 			bool extra = i >= standardJobs;
 			string job = extra ? "jobExtra" + (i - standardJobs) : "job" + i;
-			(extra ? background.scenesExtra : background.scenes).Add(Sprite("scene-" + job, background.transform, 0, 0, 10.24f, 7.68f));
+			GameObject scene = Sprite("scene-" + job, background.transform, 0, 0, 10.24f, 7.68f);
+			scene.SetActive(i == 0);
+			(extra ? background.scenesExtra : background.scenes).Add(scene);
 			(extra ? background.colorsExtra : background.colors).Add(new Color((i * 37 % 100) / 100f, (i * 61 % 100) / 100f, (i * 83 % 100) / 100f));
 			(extra ? item.spritesExtra : item.sprites).Add(new Sprite("item-" + job, 0.5f, 0.5f));
 			GameObject body = Sprite(job, player.transform, 0, 0, 1, 1.5f);
@@ -378,7 +382,10 @@ public static class Scenes {
 		foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 			Type type = field.FieldType;
 			object value = field.GetValue(script);
-			if (value != null && !(value is UnityEngine.Object o && o == null)) continue;
+			// goalsExtraLast is the jobs screen's last-opened job, which the game sets itself.
+			if ((value != null && !(value is UnityEngine.Object && (UnityEngine.Object)value == null)) || field.Name == "goalsExtraLast") {
+				continue;
+			}
 			if (typeof(MonoBehaviour).IsAssignableFrom(type)) {
 				value = scripts.Find(s => type.IsInstanceOfType(s));
 			} else if (type == typeof(AudioClip)) {
@@ -402,7 +409,9 @@ public static class Scenes {
 
 	static GameObject FindChild(Transform parent, string name) {
 		foreach (Transform child in parent.GetComponentsInChildren<Transform>(true)) {
-			if (child != parent && child.name == name) return child.gameObject;
+			if (child != parent && child.name == name) {
+				return child.gameObject;
+			}
 		}
 		return null;
 	}

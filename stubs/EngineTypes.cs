@@ -298,8 +298,18 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool isPlaying;
+		float level = 1f;
+
+		/// <summary>Says the volume when it is set, as SoundKit says what it plays.</summary>
+		public float volume
+		{
+			get { return level; }
+			set {
+				level = value;
+				Debug.Log("AudioSource: " + (clip == null ? "(no clip)" : clip.name) + " at volume " + value);
+			}
+		}
 		public void Stop() { isPlaying = false; }
 	}
 

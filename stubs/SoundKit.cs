@@ -34,7 +34,6 @@ public class SoundKit
 		AudioSource source = backgroundSound.audioSource;
 		source.Stop();
 		source.clip = clip;
-		source.volume = 1f;
 		source.isPlaying = true;
 		Debug.Log("SoundKit: music " + ClipName(clip) + (loop ? ", looping" : ", once"));
 	}

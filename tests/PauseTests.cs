@@ -50,7 +50,7 @@ public class PauseTests {
 			string screen = run.Do("key escape", "wait 1", "tap buttonSound", "wait 1", "tap buttonMusic", "wait 1", "screen");
 			Assert.Contains("buttonSound [soundOff]", screen);
 			Assert.Contains("buttonMusic [musicOff]", screen);
-			Assert.Equal(0f, SoundKit.instance.backgroundSound.audioSource.volume);
+			Assert.Contains("AudioSource: musicGame at volume 0\n", screen);
 			Assert.DoesNotContain("SoundKit: plays", run.Do("tap buttonResume", "wait 1", "hit"));
 
 			string exit = run.Do("wait 0.5", "key escape", "wait 1", "tap buttonExit", "wait 6", "screen");
@@ -59,8 +59,9 @@ public class PauseTests {
 			Assert.Contains("  buttonPlay at", exit);
 		}
 		using (GameRun second = new GameRun(data)) {
-			Assert.Contains("SoundKit: music musicTitle", second.Do("wait 6"));
-			Assert.Equal(0f, SoundKit.instance.backgroundSound.audioSource.volume);
+			string launch = second.Do("wait 6");
+			Assert.Contains("SoundKit: music musicTitle", launch);
+			Assert.Contains("AudioSource: musicTitle at volume 0\n", launch);
 		}
 	}
 

@@ -62,6 +62,11 @@ public class PlayTests {
 			Assert.True((float)GameRun.Field(game.arrowScript, "moveSpeed") > speed);
 			while (!game.playerCarrying) run.Do("wait 0.1");
 			Assert.Equal("item-job1", game.playerScript.carryObject.GetComponent<SpriteRenderer>().sprite.name);
+			string shown = run.Do("screen");
+			Assert.Contains("  scene-job1 [scene-job1] at (512, 384), 1024 wide", shown);
+			Assert.DoesNotContain("scene-job0", shown);
+			Assert.Contains("  job1 [job1] at", shown);
+			Assert.Contains("  carryObject [item-job1] at", shown);
 
 			// A hit after more than one pass ends the zone.
 			while (game.arrowScript.passCount < 2) run.Do("wait 0.1");
