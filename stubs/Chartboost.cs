@@ -36,58 +36,40 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> didCacheMoreApps;
 		public static event Action<CBLocation> didDisplayMoreApps;
 
-		// Each raise reads the event into a local first, so handlers may unsubscribe while it runs.
-		internal static void Cached(bool moreApps, CBLocation location)
+		static string Kind(bool moreApps) { return moreApps ? "more apps" : "interstitial"; }
+
+		internal static void Cache(bool moreApps, CBLocation location)
 		{
-			Action<CBLocation> handlers = moreApps ? didCacheMoreApps : didCacheInterstitial;
-			if (handlers != null) handlers(location);
+			Debug.Log("Chartboost: caches the " + Kind(moreApps) + " at " + location);
+			Engine.NextFrame(() => Raise(moreApps ? didCacheMoreApps : didCacheInterstitial, location));
 		}
 
-		internal static void Displayed(bool moreApps, CBLocation location)
+		internal static void Show(bool moreApps, CBLocation location)
 		{
-			Action<CBLocation> handlers = moreApps ? didDisplayMoreApps : didDisplayInterstitial;
-			if (handlers != null) handlers(location);
+			Debug.Log("Chartboost: shows the " + Kind(moreApps) + " at " + location);
+			Engine.NextFrame(() => {
+				Raise(moreApps ? didDisplayMoreApps : didDisplayInterstitial, location);
+				Engine.NextFrame(() => {
+					Debug.Log("Chartboost: the " + Kind(moreApps) + " at " + location + " is closed");
+					Raise(moreApps ? didDismissMoreApps : didDismissInterstitial, location);
+					Raise(moreApps ? didCloseMoreApps : didCloseInterstitial, location);
+				});
+			});
 		}
 
-		internal static void Dismissed(bool moreApps, CBLocation location)
+		// The event is read when it is raised, and handed in as a copy, so handlers may unsubscribe
+		// while it runs.
+		static void Raise(Action<CBLocation> handlers, CBLocation location)
 		{
-			Action<CBLocation> handlers = moreApps ? didDismissMoreApps : didDismissInterstitial;
-			if (handlers != null) handlers(location);
-		}
-
-		internal static void Closed(bool moreApps, CBLocation location)
-		{
-			Action<CBLocation> handlers = moreApps ? didCloseMoreApps : didCloseInterstitial;
 			if (handlers != null) handlers(location);
 		}
 	}
 
 	public static class CBExternal
 	{
-		public static void cacheInterstitial(CBLocation location) { Cache(false, location); }
-		public static void showInterstitial(CBLocation location) { Show(false, location); }
-		public static void cacheMoreApps(CBLocation location) { Cache(true, location); }
-		public static void showMoreApps(CBLocation location) { Show(true, location); }
-
-		static string Kind(bool moreApps) { return moreApps ? "more apps" : "interstitial"; }
-
-		static void Cache(bool moreApps, CBLocation location)
-		{
-			Debug.Log("Chartboost: caches the " + Kind(moreApps) + " at " + location);
-			Engine.NextFrame(() => Chartboost.Cached(moreApps, location));
-		}
-
-		static void Show(bool moreApps, CBLocation location)
-		{
-			Debug.Log("Chartboost: shows the " + Kind(moreApps) + " at " + location);
-			Engine.NextFrame(() => {
-				Chartboost.Displayed(moreApps, location);
-				Engine.NextFrame(() => {
-					Debug.Log("Chartboost: the " + Kind(moreApps) + " at " + location + " is closed");
-					Chartboost.Dismissed(moreApps, location);
-					Chartboost.Closed(moreApps, location);
-				});
-			});
-		}
+		public static void cacheInterstitial(CBLocation location) { Chartboost.Cache(false, location); }
+		public static void showInterstitial(CBLocation location) { Chartboost.Show(false, location); }
+		public static void cacheMoreApps(CBLocation location) { Chartboost.Cache(true, location); }
+		public static void showMoreApps(CBLocation location) { Chartboost.Show(true, location); }
 	}
 }

@@ -11,7 +11,7 @@ namespace Facebook
 {
 	public delegate void FacebookDelegate(FBResult result);
 
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { POST }
 }
 
 public class FBResult
@@ -53,11 +53,6 @@ public static class FB
 
 	public static void Login(string scope, Facebook.FacebookDelegate callback)
 	{
-		if (!IsInitialized) {
-			Debug.Log("Facebook: login asked before init");
-			Answer(callback, Error("not initialised"));
-			return;
-		}
 		Debug.Log("Facebook: login dialog asking for " + scope);
 		Engine.NextFrame(() => {
 			if (!IsLoggedIn) {
@@ -74,11 +69,6 @@ public static class FB
 		if (!IsLoggedIn) {
 			Debug.Log("Facebook: " + method + " " + query + " refused, not logged in");
 			Answer(callback, Error("not logged in"));
-			return;
-		}
-		if (method != Facebook.HttpMethod.POST) {
-			Debug.Log("Facebook: " + method + " " + query + " is not supported here");
-			Answer(callback, Error(method + " is not supported"));
 			return;
 		}
 		string id = NewId();

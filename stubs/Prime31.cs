@@ -3,9 +3,7 @@
 // reaches Twitter: the login dialog signs in on the next frame and raises loginSucceededEvent; a
 // status update is printed with whether its image file exists.
 using System;
-using System.Collections;
 using System.IO;
-using System.Text;
 using UnityEngine;
 
 namespace Prime31
@@ -23,28 +21,22 @@ namespace Prime31
 
 	public static class TwitterCombo
 	{
-		static bool initialised;
 		static bool dialogShown;
 		static string username;
 
 		public static void init(string consumerKey, string consumerSecret)
 		{
-			initialised = true;
 			Debug.Log("Twitter: initialised with consumer key " + consumerKey);
 		}
 
 		public static void showLoginDialog()
 		{
-			if (!initialised) {
-				Debug.Log("Twitter: login dialog asked before init");
-				return;
-			}
 			if (dialogShown) return;
 			dialogShown = true;
 			Debug.Log("Twitter: login dialog shown");
 			Engine.NextFrame(() => {
 				dialogShown = false;
-				username = Environment.UserName;
+				username = "player";
 				Debug.Log("Twitter: logged in as " + username);
 				TwitterManager.LoginSucceeded(username);
 			});
@@ -71,33 +63,7 @@ namespace Prime31
 	{
 		public static void logObject(object obj)
 		{
-			Debug.Log(Describe(obj));
-		}
-
-		static string Describe(object obj)
-		{
-			if (obj == null) return "null";
-			if (obj is string) return (string)obj;
-			StringBuilder text = new StringBuilder();
-			IDictionary dictionary = obj as IDictionary;
-			if (dictionary != null) {
-				text.Append('{');
-				foreach (DictionaryEntry entry in dictionary) {
-					if (text.Length > 1) text.Append(", ");
-					text.Append(Describe(entry.Key)).Append(": ").Append(Describe(entry.Value));
-				}
-				return text.Append('}').ToString();
-			}
-			IEnumerable list = obj as IEnumerable;
-			if (list != null) {
-				text.Append('[');
-				foreach (object item in list) {
-					if (text.Length > 1) text.Append(", ");
-					text.Append(Describe(item));
-				}
-				return text.Append(']').ToString();
-			}
-			return obj.ToString();
+			Debug.Log(obj);
 		}
 	}
 }

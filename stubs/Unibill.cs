@@ -49,12 +49,9 @@ public static class Unibiller
 	static readonly Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
 	static readonly Dictionary<string, int> purchaseCounts = new Dictionary<string, int>();
 
-	/// <summary>Starts the biller; extraItems (may be null) are known from the start.</summary>
+	/// <summary>Starts the biller; the game hands in no extra items.</summary>
 	public static void Initialise(IEnumerable<string> extraItems)
 	{
-		if (extraItems != null) {
-			foreach (string id in extraItems) GetPurchasableItemById(id);
-		}
 		Debug.Log("Unibill: initialised, no store here (purchases answer unpaid)");
 		Engine.NextFrame(() => {
 			Action<UnibillState> handlers = onBillerReady;

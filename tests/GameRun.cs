@@ -41,10 +41,17 @@ public sealed class GameRun : IDisposable {
 
 	public string Output { get { return output.ToString(); } }
 
-	/// <summary>A first play: the boss's nine tutorial steps tapped through, then the countdown.</summary>
-	public string FirstPlay() {
+	/// <summary>
+	/// A first play: the boss's nine tutorial steps, each read off the screen and tapped through,
+	/// then the countdown. atStep, if given, runs at each step before its tap.
+	/// </summary>
+	public string FirstPlay(Action<int> atStep = null) {
 		string printed = Do("wait 6", "tap buttonPlay");
-		for (int i = 0; i < 9; i++) printed += Do("waitfor bossTutorialButton", "tap bossTutorialButton");
+		for (int i = 0; i < 9; i++) {
+			printed += Do("waitfor bossTutorialButton", "screen");
+			if (atStep != null) atStep(i);
+			printed += Do("tap bossTutorialButton");
+		}
 		return printed + Do("wait 4");
 	}
 

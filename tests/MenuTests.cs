@@ -104,7 +104,7 @@ public class MenuTests {
 			Assert.Contains("goalsStandardTextCount: \"STANDARD JOBS (3/14)\"", goals);
 			Assert.Contains("goalsStandardTextJob: \"SCORE 10 POINTS TO UNLOCK THE NEXT JOB!\"", goals);
 			Assert.Equal(Color.white, Named("job2(Clone)").GetComponent<SpriteRenderer>().color);
-			Assert.Equal(Color.black, Named("job3(Clone)").GetComponent<SpriteRenderer>().color);
+			Assert.Equal(new Color(0, 0, 0), Named("job3(Clone)").GetComponent<SpriteRenderer>().color);
 			string extra = run.Do("tap buttonGoalsExtra", "wait 1", "tap jobExtra1(Clone)", "wait 1", "screen");
 			Assert.Contains("goalsExtraTextCount: \"EXTRA JOBS (0/16)\"", extra);
 			Assert.Contains("\"GET BAR GROW 20 TIMES TOTAL (0/20)\"", extra);
@@ -120,7 +120,7 @@ public class MenuTests {
 			Assert.Contains("\"EXTRA JOBS (1/16)\"", goals);
 			Assert.Contains("\"COMPLETE! - POST TO FACEBOOK OR TWITTER AT GAME OVER\"", goals);
 			Assert.Equal(Color.white, Named("jobExtra7(Clone)").GetComponent<SpriteRenderer>().color);
-			Assert.Equal(Color.black, Named("jobExtra6(Clone)").GetComponent<SpriteRenderer>().color);
+			Assert.Equal(new Color(0, 0, 0), Named("jobExtra6(Clone)").GetComponent<SpriteRenderer>().color);
 		}
 	}
 

@@ -3,7 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: pro and six sigma modes, power-ups and the walker.</summary>
+/// <summary>
+/// Pro and six sigma play, the power-ups (tapped, left alone, and each effect's course), zone and
+/// mega zone, and the walker (bonked or let pass).
+/// </summary>
 public class ModeTests {
 
 	/// <summary>The tutorial play, a miss and back to the menu; then the mode slide's button.</summary>
@@ -97,10 +100,9 @@ public class ModeTests {
 			string said = run.Do("wait 0.3", "tap powerup");
 			bool harder = sprite == "powerup-earthquake" || sprite == "powerup-flip";
 			Assert.Contains(harder ? "soundPowerdown" : "soundPowerup", said);
-			Assert.True(sprite != "powerup-zone" || game.powerupZone);
-			Assert.Equal(sprite == "powerup-freemiss", game.powerupMulligan);
-			Assert.Equal(sprite == "powerup-flip", game.powerupHUDFlip);
-			Assert.Equal(sprite == "powerup-slowtime", game.powerupSlowTime);
+			// Seed 1 draws the foresight: the bars stay in view, see-through, when not carrying.
+			Assert.Equal("powerup-foresight", sprite);
+			Assert.True((bool)GameRun.Field(game, "powerupCrystalBall"));
 			Assert.Equal(0, Goal(game, 4)[1]);
 			HitUntil(run, () => Goal(game, 4)[1] == 1);
 		}

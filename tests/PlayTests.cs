@@ -11,21 +11,10 @@ using Xunit;
 /// </summary>
 public class PlayTests {
 
-	/// <summary>The first play: the nine boss steps tapped through, then the countdown.</summary>
-	static string Tutorial(GameRun run, Action<int> atStep = null) {
-		string printed = run.Do("wait 6", "tap buttonPlay");
-		for (int i = 0; i < 9; i++) {
-			printed += run.Do("waitfor bossTutorialButton", "screen");
-			if (atStep != null) atStep(i);
-			printed += run.Do("tap bossTutorialButton");
-		}
-		return printed + run.Do("wait 4");
-	}
-
 	[Fact]
 	public void FirstPlayRunsTheNineTutorialStepsThenPlay() {
 		using (GameRun run = new GameRun()) {
-			string printed = Tutorial(run, step => {
+			string printed = run.FirstPlay(step => {
 				Assert.Equal(0, PlayerPrefs.GetInt("plays"));
 				// Step 2 shows the green bars it talks about.
 				if (step == 2) Assert.True(run.Find<GameScript>().barGreen.activeSelf);
@@ -41,7 +30,7 @@ public class PlayTests {
 	[Fact]
 	public void ClassicPlayScoresZonesAndChangesStage() {
 		using (GameRun run = new GameRun()) {
-			Tutorial(run);
+			run.FirstPlay();
 			GameScript game = run.Find<GameScript>();
 			float speed = (float)GameRun.Field(game.arrowScript, "moveSpeed");
 			for (int i = 1; i <= 3; i++) Assert.Contains("scoreCounter: \"" + i + "\"", run.Do("hit", "screen"));
@@ -80,7 +69,7 @@ public class PlayTests {
 	[Fact]
 	public void BarCountSizeAndMovementFollowTheScore() {
 		using (GameRun run = new GameRun()) {
-			Tutorial(run);
+			run.FirstPlay();
 			GameScript game = run.Find<GameScript>();
 			BarScript bars = game.barScript;
 			List<GameObject>[] sets = { bars.barSingle, bars.barDouble, bars.barTriple, bars.barQuad, bars.barQuint };
@@ -104,7 +93,7 @@ public class PlayTests {
 	[Fact]
 	public void TakingTooLongWarnsThenDemotesThenFires() {
 		using (GameRun run = new GameRun()) {
-			Tutorial(run);
+			run.FirstPlay();
 			GameScript game = run.Find<GameScript>();
 			List<int> scores = new List<int>();
 			for (int i = 0; i < 7; i++) {
@@ -149,7 +138,7 @@ public class PlayTests {
 	[Fact]
 	public void AMissEndsTheRunOnTheGameOverScreen() {
 		using (GameRun run = new GameRun()) {
-			Tutorial(run);
+			run.FirstPlay();
 			Assert.Contains("soundExplode", run.Do("hit", "hit", "miss", "wait 0.8"));
 			Vector3 shaken = Camera.main.transform.position;
 			Assert.True(shaken.x != 0 || shaken.y != 0);
@@ -165,7 +154,7 @@ public class PlayTests {
 	[Fact]
 	public void ReplayStartsARunAtOnceAndExitGoesStraightToTheMenu() {
 		using (GameRun run = new GameRun()) {
-			Tutorial(run);
+			run.FirstPlay();
 			run.Do("hit", "hit", "miss", "wait 8");
 			string printed = run.Do("tap buttonReplay", "wait 0.5", "screen");
 			Assert.Contains("textMain: \"3\"", printed);

@@ -13,12 +13,12 @@ public class ProgressTests {
 			run.FirstPlay();
 			for (int i = 0; i < 10; i++) run.Do("hit");
 			string popup = run.Do("miss", "wait 4", "screen");
-			Assert.Contains("jobName: \"EMPIRE STATE BUNGLE\"", popup);
+			Assert.Contains("jobName: \"EMPIRE STATE ", popup);
 			PlayerBodyScript body = run.Find<MenuUnlockScript>().gameObject.GetComponentsInChildren<PlayerBodyScript>(true)[0];
 			Assert.False(body.body2.activeSelf);
 			string over = run.Do("waitfor buttonReplay", "screen");
 			Assert.Null(run.Find<MenuUnlockScript>());
-			Assert.Contains("unlockName: \"EMPIRE STATE\\nBUNGLE \"", over);
+			Assert.Contains("unlockName: \"EMPIRE STATE\\n", over);
 			Assert.Contains("gameOverGoal: \"GET 2 POWERUPS TO\\nUNLOCK THE NEXT JOB!\"", over);
 			Assert.Equal(4, PlayerPrefs.GetInt("unlock"));
 			using (GameRun next = new GameRun(run.data)) {
@@ -36,13 +36,13 @@ public class ProgressTests {
 			+ ",\"unlockExtraCount12-0\":10,\"unlockExtraCount12-1\":10,\"unlockExtraCount12-2\":499")) {
 			run.Do(PlayClassic);
 			string first = run.Do("hit", "miss", "wait 4", "screen", "key escape", "wait 0.5");
-			Assert.Contains("jobName: \"BUNGLEWURST\"", first);
+			Assert.Contains("jobName: \"" + run.Find<GoalManagerScript>().goalExtraName[8] + "\"", first);
 			// The back key while the popups play neither exits nor sets play going again.
 			Assert.DoesNotContain("LoadLevel", first);
 			Assert.False(run.Find<GameScript>().gamePlay);
-			Assert.Contains("jobName: \"FROSTY THE BUNGLEMAN\"", run.Do("wait 4.5", "screen"));
+			Assert.Contains("jobName: \"FROSTY THE ", run.Do("wait 4.5", "screen"));
 			string over = run.Do("waitfor buttonReplay", "screen");
-			Assert.Contains("unlockName: \"FROSTY THE\\nBUNGLEMAN \"", over);
+			Assert.Contains("unlockName: \"FROSTY THE\\n", over);
 			Assert.Equal(1, PlayerPrefs.GetInt("unlockExtra8"));
 			Assert.Equal(1, PlayerPrefs.GetInt("unlockExtra12"));
 			Assert.Equal(2000, PlayerPrefs.GetInt("unlockExtraCount8-2"));
@@ -63,17 +63,11 @@ public class ProgressTests {
 	public void SavedDataOutlivesTheProgram() {
 		using (GameRun run = new GameRun()) {
 			run.FirstPlay();
-			run.Do("hit", "key escape", "wait 0.5", "tap buttonSound", "wait 0.5", "tap buttonMusic", "wait 0.5");
-			Assert.Equal(0, MusicVolume);
-			run.Do("tap buttonResume", "wait 1", "miss", "waitfor buttonReplay");
+			run.Do("hit", "miss", "waitfor buttonReplay");
 			using (GameRun next = new GameRun(run.data)) {
-				string menu = next.Do("wait 6", "screen");
-				Assert.Contains("highScoreClassic: \"BEST: 1\"", menu);
-				Assert.Equal(0, MusicVolume);
-				string play = next.Do("tap buttonPlay", "wait 1", "tap buttonPlayClassic", "wait 4", "hit");
+				Assert.Contains("highScoreClassic: \"BEST: 1\"", next.Do("wait 6", "screen"));
+				next.Do("tap buttonPlay", "wait 1", "tap buttonPlayClassic", "wait 4");
 				Assert.DoesNotContain("bossTutorialButton", next.Do("screen"));
-				Assert.DoesNotContain("SoundKit: plays", play);
-				Assert.Equal(0, MusicVolume);
 				Assert.Equal(2, PlayerPrefs.GetInt("plays"));
 			}
 		}

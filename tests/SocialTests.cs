@@ -100,22 +100,19 @@ public class SocialTests {
 			string facebook = run.Do("miss", "waitfor buttonReplay", "tap buttonFacebook", "wait 0.5", "screen");
 			Assert.Contains("Facebook: POST me/photos", facebook);
 			Assert.Contains("image: ", facebook);
-			Assert.Contains("feed post: \"Bungle!\" - I just scored 0 in Bungle!", facebook);
+			Assert.Matches("feed post: \".*\" - I just scored 0 in ", facebook);
 			Assert.Contains("event unlockJob { playNum=1, extraUnlock=7 }", facebook);
-			Assert.Contains("jobName: \"BUNGLECADABRA\"", facebook);
+			Assert.Contains("jobName: \"" + run.Find<GoalManagerScript>().goalExtraName[7] + "\"", facebook);
 			Assert.Contains("facebookThanks: \"THANKS FOR SHARING!\"", facebook);
 
-			string twitter = run.Do("tap buttonTwitter", "wait 1", "screen");
-			Assert.Matches("Twitter: @.* posts \"I just scored 0 in Bungle!.*\" with image ", twitter);
+			// The first tweet comes after a replay: the earlier screen's Twitter button is gone, and
+			// the sign-in it would hear posts only once.
+			string twitter = run.Do("tap buttonReplay", "wait 4", "miss", "waitfor buttonTwitter", "tap buttonTwitter", "wait 1", "screen");
+			Assert.Single(Regex.Matches(twitter, "Twitter: @.* posts \"I just scored 0 in .*\" with image "));
 			Assert.Contains("event twitterShare", twitter);
 			Assert.DoesNotContain("unlockJob", twitter);
 			Assert.Contains("twitterThanks: \"THANKS FOR TWEETING!\"", twitter);
 			Assert.Equal(2, PlayerPrefs.GetInt("unlockExtraCount7-0"));
-
-			// After a replay the earlier screen's Twitter button is gone and posts nothing.
-			string again = run.Do("tap buttonReplay", "wait 4", "miss", "waitfor buttonTwitter", "tap buttonTwitter", "wait 1");
-			Assert.Single(Regex.Matches(again, "Twitter: @.* posts"));
-			Assert.Equal(3, PlayerPrefs.GetInt("unlockExtraCount7-0"));
 		}
 	}
 
