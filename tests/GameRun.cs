@@ -12,6 +12,9 @@ using Xunit;
 /// </summary>
 public sealed class GameRun : IDisposable {
 
+	/// <summary>The no-ads product, whose purchase only a test may set.</summary>
+	public const string noAds = "com.zenronia.bungle.ads";
+
 	public readonly string data;
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;

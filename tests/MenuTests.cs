@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>The menu jobs: launch, main menu, mode slide, credits, jobs screen, store.</summary>
 public class MenuTests {
 
-	const string noAds = "com.zenronia.bungle.ads";
-
 	/// <summary>A first play through the boss tutorial, one hit and a miss; returns the data folder.</summary>
 	static string Played(params string[] after) {
 		using (GameRun run = new GameRun()) {
@@ -155,7 +153,7 @@ public class MenuTests {
 	public void StoreBuyIsAnsweredUnpaidAndRestoreRestoresNothing() {
 		using (GameRun run = new GameRun()) {
 			string store = run.Do("wait 6", "tap buttonStore", "wait 1.5", "tap buttonNoAds", "wait 1", "tap buttonRestore", "wait 1", "screen");
-			Assert.Contains("Purchase failed: " + noAds, store);
+			Assert.Contains("Purchase failed: " + GameRun.noAds, store);
 			Assert.Contains("Transactions restored.", store);
 			Assert.Contains("  buttonNoAds at (362, 384)", store);
 			Assert.Contains("noAdsPrice: \"BUY\"", store);
@@ -166,7 +164,7 @@ public class MenuTests {
 	[Fact]
 	public void OwnedNoAdsSkipsTheInterstitialAndShowsTheBoughtStore() {
 		string data = Played();
-		Unibiller.SetPurchaseCountForTest(noAds, 1);
+		Unibiller.SetPurchaseCountForTest(GameRun.noAds, 1);
 		try {
 			using (GameRun run = new GameRun(data)) {
 				string store = run.Do("wait 6", "tap buttonStore", "wait 1.5", "screen");
@@ -175,7 +173,7 @@ public class MenuTests {
 				Assert.DoesNotContain("buttonNoAds", store);
 			}
 		} finally {
-			Unibiller.SetPurchaseCountForTest(noAds, 0);
+			Unibiller.SetPurchaseCountForTest(GameRun.noAds, 0);
 		}
 	}
 }

@@ -3,8 +3,6 @@ using Xunit;
 
 public class PauseTests {
 
-	const string noAds = "com.zenronia.bungle.ads";
-
 	/// <summary>The first play: the nine tutorial steps, the countdown, then one scoring hit.</summary>
 	static void StartPlay(GameRun run) {
 		run.FirstPlay();
@@ -70,12 +68,12 @@ public class PauseTests {
 		using (GameRun run = new GameRun()) {
 			StartPlay(run);
 			try {
-				Unibiller.SetPurchaseCountForTest(noAds, 1);
+				Unibiller.SetPurchaseCountForTest(GameRun.noAds, 1);
 				string exit = run.Do("key escape", "wait 1", "tap buttonExit", "wait 1");
 				Assert.DoesNotContain("Chartboost: shows the interstitial", exit);
 				Assert.Contains("Application.LoadLevel: Default", exit);
 			} finally {
-				Unibiller.SetPurchaseCountForTest(noAds, 0);
+				Unibiller.SetPurchaseCountForTest(GameRun.noAds, 0);
 			}
 			Assert.Equal(1, PlayerPrefs.GetInt("plays"));
 			string reset = run.Do("wait 6", "tap buttonPlay", "wait 2", "tap buttonPlayClassic", "wait 4", "hit",

@@ -120,7 +120,7 @@ public class ProgressTests {
 	[Fact]
 	public void NoInterstitialOrNoAdsButtonWhenNoAdsIsOwned() {
 		try {
-			Unibiller.SetPurchaseCountForTest("com.zenronia.bungle.ads", 1);
+			Unibiller.SetPurchaseCountForTest(GameRun.noAds, 1);
 			using (GameRun run = GameRun.Launch(",\"adcount\":1")) {
 				run.Do(PlayClassic);
 				string over = run.Do("miss", "waitfor buttonReplay", "wait 3", "screen");
@@ -129,7 +129,7 @@ public class ProgressTests {
 				Assert.DoesNotContain("disableAds", over);
 			}
 		} finally {
-			Unibiller.SetPurchaseCountForTest("com.zenronia.bungle.ads", 0);
+			Unibiller.SetPurchaseCountForTest(GameRun.noAds, 0);
 		}
 	}
 }
