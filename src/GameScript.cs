@@ -793,9 +793,10 @@ public class GameScript : MonoBehaviour {
 	}
 	
 	void PowerupEnd(bool overRide = false){
-		// overRide (game over) always ends the crystal ball and slow time. The HUD flip ends only
-		// when its timer runs out, never through overRide.
-		if(powerupCrystalBall || overRide){
+		// Each power-up ends when its own timer runs out. overRide (game over) always ends the
+		// crystal ball and slow time. The HUD flip ends only when its timer runs out, never
+		// through overRide.
+		if((powerupCrystalBall && powerupCrystalBallTimer <= 0) || overRide){
 			powerupCrystalBall = false;
 			barScript.SetTransparent(false);
 			if(!playerCarrying){
@@ -803,14 +804,14 @@ public class GameScript : MonoBehaviour {
 			}
 		}
 		
-		if(powerupHUDFlip && !overRide){
+		if(powerupHUDFlip && powerupHUDFlipTimer <= 0 && !overRide){
 			powerupHUDFlip = false;
 			barScript.HUDFlip(false);
 			hudScript.HUDFlip(false);
 			arrowScript.HUDFlip(false);
 		}
 		
-		if(powerupSlowTime || overRide){
+		if((powerupSlowTime && powerupSlowTimeTimer <= 0) || overRide){
 			powerupSlowTime = false;
 			
 			// Time.timeScale is global, so it must be restored to 1 whenever slow time ends.

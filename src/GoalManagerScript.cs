@@ -347,14 +347,14 @@ public class GoalManagerScript : MonoBehaviour {
 							if (PlayerPrefs.GetInt("unlockExtraCount" + i + "-" + c) < goalExtraLimit[i][c]) {
 								goalTextTemp = goalExtraText[i][c];
 								
-								// These five goals are the per-game ones that ExtraGoalReset
+								// These nine goals are the per-game ones that ExtraGoalReset
 								// clears, so a running tally would mislead; they get no
 								// "(n/limit)" suffix.
 								if (i != 0 || c != 0) {
 									if (i != 0 || c != 1) {
 										if (i != 1 || c != 1) {
 											if (i != 4 || c != 0) { 
-												if (i != 5 || c != 1) {
+												if ((i != 5 || c != 1) && (i != 8 || c != 0) && (i != 9 || c != 1) && (i != 13 || c != 0) && (i != 13 || c != 1)) {
 													// E.g. "GAIN 1000 POINTS TOTAL (350/1000)".
 													goalTextTemp += " (" + PlayerPrefs.GetInt("unlockExtraCount" + i + "-" + c) + "/" + goalExtraLimit[i][c] + ")";
 												}

@@ -11,7 +11,7 @@ public class MainScript : MonoBehaviour {
 	void Awake () {
 		if(PlayerPrefs.GetInt("amazon") == 1) {
 			bool isReady = AGSClient.IsServiceReady();
-			if (isReady) {
+			if (!isReady) {
 				AGSClient.ServiceReadyEvent += serviceReadyHandler;
 				AGSClient.ServiceNotReadyEvent += serviceNotReadyHandler;
 				bool playServicesIsAvailable = true;

@@ -279,10 +279,16 @@ public class MenuGameButtonScript : MonoBehaviour
 		}
 	}
 	
-	// The Twitter event is static: a button of an earlier scene would otherwise post again.
+	// The Twitter and Amazon ad events are static: a button of an earlier scene would otherwise
+	// still take them.
 	void OnDestroy()
 	{
 		TwitterManager.loginSucceededEvent -= TwitterLoginSucceeded;
+		EasyAmazonAdsManager.onInit -= OnInit;
+		EasyAmazonAdsManager.onFailedToInit -= OnFailedToInit;
+		EasyAmazonAdsManager.onInterstitialLoaded -= OnInterstitialLoaded;
+		EasyAmazonAdsManager.onInterstitialFailedToLoad -= OnInterstitialFailedToLoad;
+		EasyAmazonAdsManager.onInterstitialDismissed -= OnInterstitialDismissed;
 	}
 	
 	void TwitterLoginSucceeded(string username)

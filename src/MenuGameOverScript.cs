@@ -719,12 +719,16 @@ public class MenuGameOverScript : MonoBehaviour
 				Go.to (unlock.transform, 0.25f, new GoTweenConfig().setDelay(unlockDelay).scale(1f,false).setEaseType(GoEaseType.SineIn).onComplete((c2) => {
 
 				}));
-
-				delay += 0.75f;
 			}
 
 			Go.to (olly.transform, 0.5f, new GoTweenConfig ().localPosition (new Vector3 (screenHalfWidth - 1.25f, 0.3f, olly.transform.localPosition.z), false).setEaseType (GoEaseType.SineIn));
 		}));
+
+		// A new job's panel comes in first, so the buttons and the ad wait for it.
+		if (newGoalUnlock)
+		{
+			delay += 0.75f;
+		}
 
 		bool screenTaken = false;
 		foreach (GameObject go in buttons)
@@ -852,6 +856,17 @@ public class MenuGameOverScript : MonoBehaviour
 		{
 			ChartboostSDK.CBExternal.showInterstitial(ChartboostSDK.CBLocation.Default);
 		}
+	}
+
+	// The ad events are static: a game-over screen of an earlier scene would otherwise still take them.
+	void OnDestroy()
+	{
+		EndAd ();
+		EasyAmazonAdsManager.onInit -= OnInit;
+		EasyAmazonAdsManager.onFailedToInit -= OnFailedToInit;
+		EasyAmazonAdsManager.onInterstitialLoaded -= OnInterstitialLoaded;
+		EasyAmazonAdsManager.onInterstitialFailedToLoad -= OnInterstitialFailedToLoad;
+		EasyAmazonAdsManager.onInterstitialDismissed -= OnInterstitialDismissed;
 	}
 
 	void EndAd()

@@ -203,9 +203,9 @@ public class MenuMainScript : MonoBehaviour {
 			buttonTwitter.transform.position = GetEndPosition("twitter", buttonTwitter.transform);
 			buttonMoreGames.transform.position = GetEndPosition("moregames", buttonMoreGames.transform);
 			buttonCredits.transform.position = GetEndPosition("credits", buttonCredits.transform);
-			buttonTutorial.transform.position = GetEndPosition("tutorial", buttonFacebook.transform);
-			buttonStore.transform.position = GetEndPosition("store", buttonTwitter.transform);
-			buttonGoals.transform.position = GetEndPosition("goals", buttonTwitter.transform);
+			buttonTutorial.transform.position = GetEndPosition("tutorial", buttonTutorial.transform);
+			buttonStore.transform.position = GetEndPosition("store", buttonStore.transform);
+			buttonGoals.transform.position = GetEndPosition("goals", buttonGoals.transform);
 			olly.transform.position = GetEndPosition("olly", olly.transform);
 			PlayerPrefs.SetInt("showRatingPop", 1);
 		}

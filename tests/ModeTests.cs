@@ -157,12 +157,16 @@ public class ModeTests {
 			Assert.NotEqual(Vector3.zero, Camera.main.transform.position - new Vector3(0, 0, -10));
 			run.Do("hit");
 			Assert.Equal(0.6f, green.color.a);
+			// Slow time runs out first and ends alone.
+			HitUntil(run, () => !game.powerupSlowTime);
+			Assert.True(game.powerupHUDFlip && (bool)GameRun.Field(game, "powerupCrystalBall"));
 			float end = Time.time + 7.5f;
 			HitUntil(run, () => Time.time > end);
 			Assert.Equal(new[] { barsY, arrowY, scoreY }, new[] { bars.position.y, arrow.position.y, score.position.y });
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(1f, green.color.a);
 			Assert.Equal(1, Goal(game, 4)[0]);
+			Assert.Equal(1, Goal(game, 0)[0]);
 		}
 	}
 
