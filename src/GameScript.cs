@@ -738,16 +738,12 @@ public class GameScript : MonoBehaviour {
 				hudScript.UpdateScore(scoreCount);
 			}
 			
+			// This goes back to the stage the oldest of the five removed hits was scored on (the
+			// newest hit that remains may have completed its stage).
+			stageNum = gameStageList[gameStageList.Count-5];
+			
 			gameScoreList.RemoveRange(gameScoreList.Count-5, 5);
 			gameStageList.RemoveRange(gameStageList.Count-5, 5);
-			
-			// This goes back to the stage of the newest hit that remains, or to the first stage if
-			// none remain.
-			if(gameStageList.Count > 0){
-				stageNum = gameStageList[gameStageList.Count-1];
-			}else{
-				stageNum = 0;
-			}
 			
 			backgroundScript.ChangeScene(GetStageNum());
 			playerScript.SetBody();

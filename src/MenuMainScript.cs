@@ -1549,6 +1549,9 @@ public class MenuMainScript : MonoBehaviour {
 					else if(index == 5 && i == 1) {
 
 					}
+					else if((index == 8 && i == 0) || (index == 9 && i == 1) || (index == 13 && i == 0) || (index == 13 && i == 1)) {
+
+					}
 					else {
 						goalsExtraTextJob[thisI].text += " (" + PlayerPrefs.GetInt ("unlockExtraCount" + index + "-" + i) + "/" + goalManagerScript.goalExtraLimit[index][i] + ")";
 					}

@@ -121,6 +121,15 @@ public class PlayTests {
 			Assert.Equal("YOU'RE\nFIRED!", game.bossScript.bossText.text);
 			Assert.Contains("gameOverScore: \"SCORE: " + scores[1] + "\"", run.Do("wait 8", "screen"));
 		}
+		// Demoted right after a stage change: back one stage, the one its five hits were scored on.
+		using (GameRun run = new GameRun()) {
+			run.FirstPlay();
+			GameScript game = run.Find<GameScript>();
+			for (int i = 0; i < 10; i++) run.Do("hit");
+			int score = game.ScoreGet();
+			while (game.ScoreGet() == score) run.Do("wait 0.05");
+			Assert.True(game.backgroundScript.scenes[1].activeSelf);
+		}
 	}
 
 	[Fact]
