@@ -789,9 +789,8 @@ public class GameScript : MonoBehaviour {
 	}
 	
 	void PowerupEnd(bool overRide = false){
-		// Each power-up ends when its own timer runs out. overRide (game over) always ends the
-		// crystal ball and slow time. The HUD flip ends only when its timer runs out, never
-		// through overRide.
+		// Each power-up ends when its own timer runs out. overRide (game over) also ends the
+		// crystal ball and slow time at once, but never the HUD flip.
 		if((powerupCrystalBall && powerupCrystalBallTimer <= 0) || overRide){
 			powerupCrystalBall = false;
 			barScript.SetTransparent(false);
